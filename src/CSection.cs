@@ -1,0 +1,252 @@
+/*
+ * Builds one question-bank section from XML lines that are passed one at a time to ParseXMLTag.
+ * ParseXMLTag recognises a known opening tag and hands the line to ProcessSectionTag, which sets
+ * the name, ordinal, colour, question count or maximum choices, or adds a question through
+ * CreateQuestionMapEntry. Each map line loads a question file from the Quest folder and stores it
+ * in the question array under its 1-based question number. The ordinal and the question count must
+ * therefore be parsed before any map line. DisplayMapInListBox later lists the loaded questions
+ * with section and sequence prefixes.
+ */
+using System;
+using System.IO;
+using System.Windows.Forms;
+using System.Drawing;
+
+namespace AutoTest
+{
+	/// <summary> Holds all the data associated with a section of a learner's question bank. </summary>
+	[Serializable]
+	public class CSection
+	{													
+		/// <summary>
+		/// Each map entry's section number is compared with this value, and a map line whose id
+		/// names another section is rejected.
+		/// </summary>
+		private int m_iOrdinal;			// Position of section in the question bank
+		private string m_sName;			// name the section is also the directory that it's files are kept in
+		private int m_iMaxChoices;		// Maximum number of answer choces for any question in the section
+		private int m_iTotalNoOfQuestions;	// no of questions in this section
+		private Color m_Colour;				// Colour of background of question
+		/// <summary>
+		/// Allocated by the TotalNoOfQuestions tag; slot n-1 holds question n, and slots that no
+		/// map line fills stay null.
+		/// </summary>
+		private CQuestion[] m_arrQuestions;	// Handle to array of questions
+
+		public CSection()
+		{	
+		}	
+
+		/// <summary>Populate this instance based on contents of a section tag. A section instance must be completely 
+		/// defined by all its tags before any other role tags.</summary>
+		public bool ParseXMLTag(string sLine,ref int iLineNumber)
+		{
+			bool bAns = false;
+			string [] arrTags = new String [] {"<Name>","<Ordinal>","<Color>","<TotalNoOfQuestions>","<MaxChoices>","<Map>"};			
+			int		iFirstPosn =0;
+			int		iLastPosn =0;
+
+			// The tag runs from the first '<' to the first '>', so "<Ordinal>3</Ordinal>" yields
+			// "<Ordinal>"; that tag's index in arrTags becomes the code ProcessSectionTag switches
+			// on.
+			iFirstPosn = sLine.IndexOf("<");
+			if (iFirstPosn >=0)
+			{
+				iLastPosn = sLine.IndexOf(">");
+				if (iLastPosn >=0)
+				{
+					string sTagItem = sLine.Substring(iFirstPosn,iLastPosn-iFirstPosn+1);
+
+					// Fetch tag constant from array
+					int iTagPosn;
+					for (iTagPosn=0;iTagPosn<arrTags.GetLength(0);iTagPosn++)
+					{
+						if (String.Compare(arrTags[iTagPosn],sTagItem,true)==0)
+							break;
+					}
+
+					// When nothing matches (the comparison ignores case), the loop leaves iTagPosn
+					// equal to the array length, so false means the line is not a section tag;
+					// true means only that the tag was recognised.
+					if (iTagPosn<= arrTags.GetUpperBound(0))
+					{
+						ProcessSectionTag(sLine,sTagItem.Insert(1,"/"),iTagPosn);
+						bAns = true;
+					}
+				}
+			}
+			return bAns;
+		}
+
+		#region properties
+		
+		public int Ordinal{
+			get{return m_iOrdinal;}
+		}
+		
+		public string Name{
+			get{return m_sName;}
+		}
+
+		public CQuestion[] QuestionArray{
+			get{return m_arrQuestions;}
+		}
+
+		public int TotalNoOfQuestions{
+			get{return m_iTotalNoOfQuestions;}
+		}
+		
+		public int MaxChoices{
+			get{return m_iMaxChoices;}
+		}
+		
+		public Color Colour{
+			get{ return m_Colour;}
+		}
+		#endregion
+
+		/// <summary> Fills the specified listbox with space delimited strings representing the question sequence in the 
+		/// section.</summary>
+		public void DisplayMapInListBox(ListBox lb)
+		{
+			ListBox.ObjectCollection lbItems = lb.Items;
+			string sPrefix = m_iOrdinal.ToString ("d2") + "-";
+			for (int iPosn=0;iPosn<m_arrQuestions.GetLength(0);iPosn++)
+			{
+				string sItem;
+				// strip directory from filename
+				string sFilename = m_arrQuestions[iPosn].FileName;
+				// Drops everything up to the first backslash, so question 1 of section 3 stored as
+				// "Quest\a.xml" becomes "03-001  a.xml"; items are appended to whatever the list
+				// already holds.
+				sFilename = sFilename.Substring (sFilename.IndexOf ('\\')+1);	
+				sItem = sPrefix + (iPosn+1).ToString ("d3") + "  " + sFilename;
+				lbItems.Add (sItem);
+			}
+		}
+
+		/// <summary> Processes a section tag (other than role tags) which are specific to this section only</summary>
+		private bool ProcessSectionTag(string sLine, string sEndTag, int iTagCode)
+		{
+			string sData = "";
+			int iEndTagPosn;
+			bool bAns = true;
+			iEndTagPosn = sLine.IndexOf(sEndTag);
+			if (iEndTagPosn>0)
+			{							
+				// The opening tag must start the line, because its length (end tag length minus
+				// one) is used as the start index: "<Name>Signs</Name>" gives start 6, end tag at
+				// 11 and data "Signs". The end tag search is case-sensitive, so both tags must be
+				// written alike.
+				sData = sLine.Substring(sEndTag.Length -1, iEndTagPosn-(sEndTag.Length-1));
+			}
+			else
+			{
+				MessageBox.Show ("CSection.ProcessSectionTag(): End tag "+sEndTag+" missing");
+				bAns = false;
+			}
+			if (bAns)
+			{
+				string [] arrBits;
+
+				switch (iTagCode)
+				{																
+					case 0:
+						// section name
+						m_sName = sData;
+						break;
+					case 1: 
+						// Ordinal or position that the section occurs within the roll
+						m_iOrdinal = Convert.ToInt32 (sData);
+						break;
+					case 2:
+						// Three comma-separated numbers give an RGB colour; anything else, such as
+						// a single word that makes arrBits[1] fail, falls back to a named colour
+						// built from the whole text.
+						arrBits = sData.Split(new char[]{','});
+						try
+						{
+							m_Colour = Color.FromArgb(Convert.ToInt32 (arrBits[0]),Convert.ToInt32 (arrBits[1]),Convert.ToInt32 (arrBits[2]));
+						}
+						catch
+						{
+							m_Colour = Color.FromName(sData);
+						}
+						break;
+
+					case 3:
+						// Total no of questions in this section
+						m_iTotalNoOfQuestions = Convert.ToInt32 (sData);
+						// Allocate the array
+						m_arrQuestions = new CQuestion [m_iTotalNoOfQuestions];
+						break;
+					case 4:
+						// Maximum number of answer choces for any question in the section
+						m_iMaxChoices = Convert.ToInt32 (sData);
+						break;
+					case 5:
+						// Map tag holds list of identifiers for questions that should be used in the question bank mapped to 
+						// question sequence numbers within this section.
+						if (!CreateQuestionMapEntry(sData))
+							bAns = false;
+						break;
+				}
+			}
+			return bAns;
+		}
+
+		/// <summary>Creates a new entry in the question maps or for a question associated with a specific 
+		/// section. The first item holds the map index, the second section and question numbers concatenated. The 
+		/// third item is the relative path of the question file containing the question with appropriate section and 
+		/// question numbers</summary>
+		private bool CreateQuestionMapEntry(string sTagText)
+		{		
+			bool bAns = false;
+			string sPath = "";
+			string sWeighting = "";
+			int p1=0,p2=0;
+			
+			// The tag text is id,file[,weighting]: "x,q7,2" gives path Quest\q7.xml and weighting
+			// "2", and "x,q7" gives the same path with an empty weighting. With no comma, or a
+			// comma in first place, the path stays empty and the existence check reports it.
+			p1 = sTagText.IndexOf(',');
+			if (p1>0)
+			{
+				p1++;
+				p2 = sTagText.IndexOf(',',p1);								
+				if (p2>0)
+				{
+					sPath = "Quest\\" + sTagText.Substring(p1,p2-p1)+".xml";
+					p2++;
+					sWeighting = sTagText.Substring(p2);
+				}
+				else
+					sPath = "Quest\\" + sTagText.Substring(p1)+".xml";
+			}
+
+			if (p1<0 || !File.Exists(sPath))
+				MessageBox.Show(sPath + " does not exist");
+			else
+			{
+				CQuestionId oId = CQuestionId.CreateFromText(sTagText);				
+				// The id must name this section and a question number no higher than the allocated
+				// count; a repeated number overwrites the question stored earlier.
+				if (oId!=null && oId.Section == m_iOrdinal && oId.QuestionNumber<=m_iTotalNoOfQuestions)
+				{				
+					// Instantiate it
+					CQuestion oQuestion = new CQuestion();
+					if (oQuestion.CreateFromXML(sPath,sWeighting))
+					{
+						// Set question id
+						oQuestion.Id = oId;
+						m_arrQuestions[oId.QuestionNumber-1] = oQuestion;
+						bAns = true;
+					}
+				}
+				if (!bAns)
+					MessageBox.Show("CreateQuestionMapEntry(): error in map index \""+sTagText+"\" for section "+m_iOrdinal);
+			}
+			return bAns;
+		}
+	}
+}
