@@ -13,8 +13,8 @@ namespace AutoTest
     public class CAnswerOption {
         private int m_iOptionNumber;
         /// <summary>
-        /// Nothing in the class assigns the text, the picture name or the rectangles, so outside
-        /// deserialization they keep their defaults: null strings and empty rectangles.
+        /// CQuestion assigns the text and the picture name while it parses; nothing assigns the
+        /// rectangles, so they keep their defaults.
         /// </summary>
         private string m_sOptionText;
         private string m_sPicFileName;
@@ -33,10 +33,12 @@ namespace AutoTest
 
         public string OptionText {
           get{ return m_sOptionText; }
+          set{ m_sOptionText = value; }
         }
 
         public string PicFileName {
           get{ return m_sPicFileName; }
+          set{ m_sPicFileName = value; }
         }
 
         public bool FlagPicture {

@@ -152,7 +152,7 @@ namespace AutoTest
     {
       //serializes the object
       bool bSuccess = true;
-      string sFullPath = @"Video\" + m_sVideoFileName + ".bin";
+      string sFullPath = "Video/" + m_sVideoFileName + ".bin";
       FileStream outFileStream = new FileStream(sFullPath, FileMode.Create);
       try
       {
@@ -174,7 +174,7 @@ namespace AutoTest
     {
       //deserializes the object
       CHPClip oHPClip = null;
-      string sFullPath = @"Video\" + sFileName + ".bin";
+      string sFullPath = "Video/" + sFileName + ".bin";
       FileStream inFileStream = new FileStream(sFullPath, FileMode.Open);
       try
       {
@@ -206,7 +206,7 @@ namespace AutoTest
       CDTRow oDTRow = null;
       try
       {
-        string sFullPath = @"Video\" + sFileName + ".csv";
+        string sFullPath = "Video/" + sFileName + ".csv";
         if (File.Exists(sFullPath))
         {
           using (StreamReader outFile = new StreamReader(sFullPath))
@@ -260,7 +260,7 @@ namespace AutoTest
               m_cbPause.Checked = false;
               m_cbPause.Text = "Pause";
               m_cbPause.BackColor = Color.SkyBlue;
-              m_axWindowsMediaPlayer.URL = @"Video\" + VideoFileName + ".wmv";
+              m_axWindowsMediaPlayer.URL = "Video/" + VideoFileName + ".wmv";
               m_axWindowsMediaPlayer.Ctlcontrols.play();
               break;
             case Action.ContinueClip:
@@ -303,7 +303,7 @@ namespace AutoTest
             case Action.StartReview:
               ClickMonitor.StartClickReview();
               m_lblFlags.Invalidate();
-              m_axWindowsMediaPlayer.URL = @"Video\" + VideoFileName + ".wmv";
+              m_axWindowsMediaPlayer.URL = "Video/" + VideoFileName + ".wmv";
               m_axWindowsMediaPlayer.Ctlcontrols.play();
               break;
             case Action.StartCommentary:

@@ -33,7 +33,7 @@ namespace AutoTest
     {
       //serializes the object
       bool bSuccess = true;
-      string sFullPath = @"pics\aardvark.bin";
+      string sFullPath = "pics/aardvark.bin";
       FileStream outFileStream = new FileStream(sFullPath, FileMode.Create);
       try
       {
@@ -55,7 +55,7 @@ namespace AutoTest
     {
       //deserializes the object
       CPictureGallery oGallery = null;
-      string sFullPath = @"pics\aardvark.bin";
+      string sFullPath = "pics/aardvark.bin";
       FileStream inFileStream = new FileStream(sFullPath, FileMode.Open);
       try
       {
@@ -85,7 +85,7 @@ namespace AutoTest
       FileStream bytestream = null;
       try
       {
-        string PicturesFolder = @"pics\";
+        string PicturesFolder = "pics/";
         if (m_bAdmin)
         {
           // background opt input as separate bitmaps and not from gallery

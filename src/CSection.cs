@@ -9,6 +9,7 @@
  */
 using System;
 using System.IO;
+using System.Collections;
 using System.Windows.Forms;
 using System.Drawing;
 
@@ -116,13 +117,71 @@ namespace AutoTest
 				string sItem;
 				// strip directory from filename
 				string sFilename = m_arrQuestions[iPosn].FileName;
-				// Drops everything up to the first backslash, so question 1 of section 3 stored as
-				// "Quest\a.xml" becomes "03-001  a.xml"; items are appended to whatever the list
+				// Drops everything up to the first slash, so question 1 of section 3 stored as
+				// "Quest/a.xml" becomes "03-001  a.xml"; items are appended to whatever the list
 				// already holds.
-				sFilename = sFilename.Substring (sFilename.IndexOf ('\\')+1);	
+				sFilename = sFilename.Substring (sFilename.IndexOf ('/')+1);	
 				sItem = sPrefix + (iPosn+1).ToString ("d3") + "  " + sFilename;
 				lbItems.Add (sItem);
 			}
+		}
+
+		/// <summary> Counts, for each question of the section, its XML file and each picture it names (question,
+		/// answers and help) against the admin tool's lists of files on disk.</summary>
+		public void MarkResourceUsage(ArrayList arrFileNames, int[] arrFileCount, ArrayList arrPics, int[] arrPicCount)
+		{
+			foreach (CQuestion oQuestion in m_arrQuestions)
+			{
+				if (oQuestion == null)
+					continue;
+				CountUsage(arrFileNames, arrFileCount, oQuestion.FileName);
+				foreach (CAnswerOption oOption in oQuestion.OptionsArray)
+				{
+					if (oOption != null && oOption.FlagPicture)
+						CountUsage(arrPics, arrPicCount, "pics/" + oOption.PicFileName);
+				}
+				if (oQuestion.QuestionHelp.PictureFileName != null)
+					CountUsage(arrPics, arrPicCount, "pics/" + oQuestion.QuestionHelp.PictureFileName);
+			}
+		}
+
+		/// <summary> Counts each voice-over file that FormQuest plays for a question and its text answers; a name
+		/// missing from the list is added to the voids list and written to the voids file.</summary>
+		public void MarkAudioUsage(CLearner lnr, ListBox.ObjectCollection lbVoids, ArrayList arrAudioFileNames, int[] arrFileCount, StreamWriter swVoids)
+		{
+			string sLanguage = "-" + lnr.VoiceOverLanguage.Substring(0, 2) + ".wav";
+			foreach (CQuestion oQuestion in m_arrQuestions)
+			{
+				if (oQuestion == null)
+					continue;
+				for (int iOption = 0; iOption <= oQuestion.QuestionType; iOption++)
+				{
+					// Option 0 is the question itself, with no letter: "-a" is option 1 and so on.
+					string sAngle = iOption == 0 ? "" : "-" + (char)('a' + iOption - 1);
+					string sName = oQuestion.VoiceOverFileName + sAngle + sLanguage;
+					if (!CountUsage(arrAudioFileNames, arrFileCount, sName))
+					{
+						lbVoids.Add(sName);
+						swVoids.WriteLine(sName + "," + oQuestion.FileName + "," + oQuestion.VoiceOverFileName);
+					}
+				}
+			}
+		}
+
+		/// <summary> Adds one to the count of the list entry that names the file, ignoring case as Windows
+		/// does; returns false when no entry names it.</summary>
+		private static bool CountUsage(ArrayList arrNames, int[] arrCount, string sName)
+		{
+			bool bFound = false;
+			for (int i = 0; i < arrNames.Count; i++)
+			{
+				if (String.Compare((string)arrNames[i], sName, true) == 0)
+				{
+					arrCount[i]++;
+					bFound = true;
+				}
+			}
+			return bFound;
 		}
 
 		/// <summary> Processes a section tag (other than role tags) which are specific to this section only</summary>
@@ -206,7 +265,7 @@ namespace AutoTest
 			string sWeighting = "";
 			int p1=0,p2=0;
 			
-			// The tag text is id,file[,weighting]: "x,q7,2" gives path Quest\q7.xml and weighting
+			// The tag text is id,file[,weighting]: "x,q7,2" gives path Quest/q7.xml and weighting
 			// "2", and "x,q7" gives the same path with an empty weighting. With no comma, or a
 			// comma in first place, the path stays empty and the existence check reports it.
 			p1 = sTagText.IndexOf(',');
@@ -216,12 +275,12 @@ namespace AutoTest
 				p2 = sTagText.IndexOf(',',p1);								
 				if (p2>0)
 				{
-					sPath = "Quest\\" + sTagText.Substring(p1,p2-p1)+".xml";
+					sPath = "Quest/" + sTagText.Substring(p1,p2-p1)+".xml";
 					p2++;
 					sWeighting = sTagText.Substring(p2);
 				}
 				else
-					sPath = "Quest\\" + sTagText.Substring(p1)+".xml";
+					sPath = "Quest/" + sTagText.Substring(p1)+".xml";
 			}
 
 			if (p1<0 || !File.Exists(sPath))

@@ -647,6 +647,19 @@ namespace AutoTest
 		}
 		#endregion
 
+		#region RegisterWeightings
+		/// <summary> Adds one to the weighting of each question answered correctly, indexed by its ordinal, so that
+		/// GenerateTest, which keeps the lowest weightings, favours the questions not yet answered correctly</summary>
+		public void RegisterWeightings(int[] arrWeightings)
+		{
+			foreach (CQuestionResult oResult in m_oResults)
+			{
+				if (oResult.Correct)
+					arrWeightings[oResult.Ordinal]++;
+			}
+		}
+		#endregion
+
 		#region ID search
 		/// <summary>Finds an object instance in the collection based upon id attributes and selects that instance</summary>
 		public bool SearchAndSet(CQuestionId id)

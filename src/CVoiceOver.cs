@@ -72,7 +72,7 @@ namespace AutoTest
 		public bool Serialize()
 		{
 			bool bAns = true;
-			string sSerialized = "VoiceOver\\\\aa00002.bin";
+			string sSerialized = "VoiceOver/aa00002.bin";
 			// FileMode.Create replaces any earlier file; only serialization errors are caught, and
 			// they are reported as false.
 			FileStream fsSave = new FileStream(sSerialized,FileMode.Create);
@@ -102,7 +102,7 @@ namespace AutoTest
 				// Determine whether to remove remote VOICEOVER directory
 				DateTime dtRelease = new DateTime(2006,11,6);
 				string sRemoteFolderName = "VoiceOver";
-				string sExamplePath = sRemoteFolderName + "\\aa00001.bin";
+				string sExamplePath = sRemoteFolderName + "/aa00001.bin";
 				// If the archive's creation time is not exactly the fixed release time, the whole
 				// VoiceOver folder is deleted recursively, so nothing is loaded and null is
 				// returned.
@@ -117,7 +117,7 @@ namespace AutoTest
 				// Access stored voice over if already deserialised
 				if (Directory.Exists(sRemoteFolderName))
 				{												
-					string sSerialized = "VoiceOver\\aa00002.bin";
+					string sSerialized = "VoiceOver/aa00002.bin";
 					FileStream fsLoad = new FileStream(sSerialized,FileMode.Open);
 					try
 					{
@@ -161,7 +161,7 @@ namespace AutoTest
 			
 				// This test passes onto the overloaded function directly
 				if (Admin || (Remote && File.Exists (sFilename)))
-					PlaySound(sRemoteDir + "\\" + sFilename,true,true,true,false,false);
+					PlaySound(sRemoteDir + "/" + sFilename,true,true,true,false,false);
 				else if (!Remote)
 				{
 					// get unit descriptor
@@ -172,7 +172,7 @@ namespace AutoTest
 					if (oAudio !=null)
 					{
 						// Open the audio archive
-						sRemoteDir += "\\aa00001.bin";
+						sRemoteDir += "/aa00001.bin";
 						fs = new FileStream(sRemoteDir,FileMode.Open,FileAccess.Read);
 						
 						// Set required position of file and read portion constructing appropriate granular structure to audio file

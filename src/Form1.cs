@@ -487,9 +487,9 @@ namespace AutoTest {
 		private void GetQuestionFileNames()
 		{
 			m_arrFileNames.Clear();
-			// The entries keep the "Quest\" prefix, so later comparisons see relative paths rather
+			// The entries keep the "Quest/" prefix, so later comparisons see relative paths rather
 			// than bare names.
-			string[] xmlPaths = Directory.GetFiles(@"Quest\", "*.xml");
+			string[] xmlPaths = Directory.GetFiles("Quest/", "*.xml");
 			foreach ( string path in xmlPaths )	{
 				if (!File.Exists(path)) {
 					MessageBox.Show(path + " does not exist");
@@ -527,7 +527,7 @@ namespace AutoTest {
 				foreach ( string wavPath in wavPaths )
 				{
 					// Counts dashes with a search starting at index 1. The path starts with
-					// "VoiceOver\", so no dash is missed, and the loop ends when IndexOf returns
+					// "VoiceOver/", so no dash is missed, and the loop ends when IndexOf returns
 					// -1.
 					int noOfDashes = 0;
 					int pos = 0;
@@ -537,7 +537,7 @@ namespace AutoTest {
 						if (pos>0) noOfDashes++;
 					}
 					
-					// Strips "VoiceOver\" (the nine letters plus the separator) to leave the bare
+					// Strips "VoiceOver/" (the nine letters plus the separator) to leave the bare
 					// file name.
 					string fileName = wavPath.Remove(0,VOICEOVER.Length+1);
 					bool exp = ( fileName.Substring(0,2)=="xx" ||
@@ -563,7 +563,7 @@ namespace AutoTest {
 		private void GetPicsFileNames()
 		{
 			m_arrPics.Clear();
-			string[] bmpPaths = Directory.GetFiles(@"Pics\", "*.bmp");
+			string[] bmpPaths = Directory.GetFiles("pics/", "*.bmp");
 			foreach ( string path in bmpPaths )	{
 				if (!File.Exists(path)) {
 					MessageBox.Show(path + " does not exist");
@@ -648,22 +648,22 @@ namespace AutoTest {
 		/// <summary>
 		/// Renames each wav in the Audio folder. Example: "ab1234_A01.wav" keeps characters 0 to 5,
 		/// drops character 6, and adds "01" because character 7 is not Q, which gives
-		/// "Audio\ab123401-en.wav". "ab1234_Q.wav" becomes "Audio\ab1234-en.wav". If the target
+		/// "Audio/ab123401-en.wav". "ab1234_Q.wav" becomes "Audio/ab1234-en.wav". If the target
 		/// name already exists, the file is left unchanged.
 		/// </summary>
 		private void btnConvertImages_Click(object sender, System.EventArgs e) {
 			Cursor.Current = Cursors.WaitCursor;
 			if ( Directory.Exists("Audio") )
 			{
-				string[] wavPaths = Directory.GetFiles(@"Audio\", "*.wav");
+				string[] wavPaths = Directory.GetFiles("Audio/", "*.wav");
 				foreach ( string path in wavPaths )	{
 					if (!File.Exists(path)) {
 						MessageBox.Show(path + " does not exist");
 					}
 					else {
-						string pathWithoutAudio = path.Substring(path.IndexOf('\\')+1);
+						string pathWithoutAudio = Path.GetFileName(path);
 
-						string fileName = @"Audio\";
+						string fileName = "Audio/";
 						fileName += pathWithoutAudio.Substring(0,2);
 						fileName += pathWithoutAudio.Substring(2,4);
 						// The test ignores case. When it fails, characters 8 and 9 are read, so
@@ -840,7 +840,7 @@ namespace AutoTest {
 				// below also excludes ".bin", so the output is never packed into itself. Names
 				// with other letter case, such as ".WAV", are skipped.
 				string[] filePaths = Directory.GetFiles(VOICEANDPICS);
-				fWrite = File.Create(VOICEANDPICS + @"\aa00001.bin");
+				fWrite = File.Create(VOICEANDPICS + "/aa00001.bin");
 				foreach ( string wavPath in filePaths )	{
 					if ( wavPath.Substring(wavPath.LastIndexOf('.'))  != ".wav" ) 
 						continue;
@@ -861,7 +861,7 @@ namespace AutoTest {
 						fRead.Close();
 						fWrite.Write(buffer,0,(int)len);
 						CAudioUnit unit = new CAudioUnit(pos,len);
-						string wavFile = wavPath.Substring(wavPath.LastIndexOf('\\')+1).ToLower();
+						string wavFile = Path.GetFileName(wavPath).ToLower();
 						VO.Add(wavFile,unit);
 					}
 				}
@@ -882,7 +882,7 @@ namespace AutoTest {
 		/// <summary>
 		/// Packs every file in the pics folder, with no extension filter, in the same offset and
 		/// length way as btnConvertAudio_Click. Here the index key is the lowercase relative path,
-		/// for example "pics\x.bmp", not the bare name.
+		/// for example "pics/x.bmp", not the bare name.
 		/// </summary>
 		private void btnPackageImages_Click(object sender, System.EventArgs e) {
 			FileStream fWrite = null;
@@ -892,8 +892,8 @@ namespace AutoTest {
 			{
 				Cursor.Current = Cursors.WaitCursor;
 				const string PICS="pics";
-				string[] filePaths = Directory.GetFiles(PICS);
-				fWrite = File.Create(PICS + @"\aardvark1.bin");
+				string[] filePaths = Directory.GetFiles(PICS + "/");
+				fWrite = File.Create(PICS + "/aardvark1.bin");
 				foreach ( string picPath in filePaths )	{
 					if (!File.Exists(picPath)) {
 						MessageBox.Show(picPath + " does not exist");

@@ -647,7 +647,7 @@ namespace AutoTest
 			// The page path is built from the current directory and opened through its default
 			// file association.
 			string sFilePath=System.IO.Directory.GetCurrentDirectory();
-			sFilePath+="\\HTML\\HPInfo.htm";
+			sFilePath+="/HTML/HPInfo.htm";
 			System.Diagnostics.Process myProcess=new System.Diagnostics.Process();
 			myProcess.StartInfo.FileName=sFilePath;
 			myProcess.Start();

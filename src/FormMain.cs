@@ -834,7 +834,7 @@ namespace AutoTest
                 return;
             }
             string sHomePage = Directory.GetCurrentDirectory();
-            sHomePage += @"\HTML\HomePage.htm";
+            sHomePage += "/HTML/HomePage.htm";
             processIE.StartInfo.FileName = sHomePage;
             processIE.Start();
         }
@@ -868,7 +868,7 @@ namespace AutoTest
         {
             DateTime myDate = new DateTime(2006, 11, 6);
             string sRoot = @"Video";
-            string sFile = @"Video\HPT Intro.bin";
+            string sFile = "Video/HPT Intro.bin";
             if (File.Exists(sFile))
             {
                 if (File.GetCreationTime(sFile) != myDate)

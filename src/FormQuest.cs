@@ -726,7 +726,7 @@ namespace AutoTest
 			CAnswerOption oOption = m_arrAnswerOptions[iOption];
 			if (oOption.FlagPicture)
 			{
-				string sFileName = "pics\\" + oOption.PicFileName;
+				string sFileName = "pics/" + oOption.PicFileName;
 				switch (iOption)
 				{
 					case 0:
@@ -767,9 +767,9 @@ namespace AutoTest
 			try
 			{
 				if (bState)
-					btnFlag.Image = System.Drawing.Image.FromFile("Images\\flagredb.bmp");
+					btnFlag.Image = System.Drawing.Image.FromFile("Images/flagredb.bmp");
 				else
-					btnFlag.Image = System.Drawing.Image.FromFile("Images\\flagupbi.bmp");
+					btnFlag.Image = System.Drawing.Image.FromFile("Images/flagupbi.bmp");
 			}
 			catch (Exception e)
 			{
@@ -1901,14 +1901,14 @@ namespace AutoTest
 		}
 
 		/// <summary>
-		/// The ear cursor is loaded from images\ear.cur on each mouse entry, and only when
+		/// The ear cursor is loaded from Images/ear.cur on each mouse entry, and only when
 		/// voice-over is switched on; MouseLeave restores the default cursor under the same
 		/// condition.
 		/// </summary>
 		private void label1_MouseEnter(object sender, System.EventArgs e)
 		{
 			if (m_oLearner.Options.VoiceOver)
-				label1.Cursor = new Cursor("images\\ear.cur");
+				label1.Cursor = new Cursor("Images/ear.cur");
 		}
 
 		private void label1_MouseLeave(object sender, System.EventArgs e)
@@ -1928,7 +1928,7 @@ namespace AutoTest
 		private void lblOp1_MouseEnter(object sender, System.EventArgs e)
 		{
 			if (m_oLearner.Options.VoiceOver)
-				lblOp1.Cursor = new Cursor("images\\ear.cur");
+				lblOp1.Cursor = new Cursor("Images/ear.cur");
 		}
 
 		private void lblOp1_MouseLeave(object sender, System.EventArgs e)
@@ -1945,7 +1945,7 @@ namespace AutoTest
 		private void lblOp2_MouseEnter(object sender, System.EventArgs e)
 		{
 			if (m_oLearner.Options.VoiceOver)
-				lblOp2.Cursor = new Cursor("images\\ear.cur");
+				lblOp2.Cursor = new Cursor("Images/ear.cur");
 		}
 
 		private void lblOp2_MouseLeave(object sender, System.EventArgs e)
@@ -1962,7 +1962,7 @@ namespace AutoTest
 		private void lblOp3_MouseEnter(object sender, System.EventArgs e)
 		{
 			if (m_oLearner.Options.VoiceOver)
-				lblOp3.Cursor = new Cursor("images\\ear.cur");
+				lblOp3.Cursor = new Cursor("Images/ear.cur");
 		}
 
 		private void lblOp3_MouseLeave(object sender, System.EventArgs e)
@@ -1979,7 +1979,7 @@ namespace AutoTest
 		private void lblOp4_MouseEnter(object sender, System.EventArgs e)
 		{
 			if (m_oLearner.Options.VoiceOver)
-				lblOp4.Cursor = new Cursor("images\\ear.cur");
+				lblOp4.Cursor = new Cursor("Images/ear.cur");
 		}
 
 		private void lblOp4_MouseLeave(object sender, System.EventArgs e)
@@ -1996,7 +1996,7 @@ namespace AutoTest
 		private void lblOp5_MouseEnter(object sender, System.EventArgs e)
 		{
 			if (m_oLearner.Options.VoiceOver)
-				lblOp5.Cursor = new Cursor("images\\ear.cur");
+				lblOp5.Cursor = new Cursor("Images/ear.cur");
 		}
 
 		private void lblOp5_MouseLeave(object sender, System.EventArgs e)
@@ -2013,7 +2013,7 @@ namespace AutoTest
 		private void lblOp6_MouseEnter(object sender, System.EventArgs e)
 		{
 			if (m_oLearner.Options.VoiceOver)
-				lblOp6.Cursor = new Cursor("images\\ear.cur");
+				lblOp6.Cursor = new Cursor("Images/ear.cur");
 		}
 
 		private void lblOp6_MouseLeave(object sender, System.EventArgs e)

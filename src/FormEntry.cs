@@ -1,0 +1,13 @@
+/*
+ * SKELETON: to be written.
+ */
+namespace AutoTest
+{
+	using System;
+	using System.Windows.Forms;
+
+	public class FormEntry : System.Windows.Forms.Form
+	{
+		public event LogonEventHandler m_evLogon;
+	}
+}
