@@ -8,6 +8,7 @@ namespace AutoTest.Tests
 	using System;
 	using System.Collections.Generic;
 	using System.IO;
+	using System.Reflection;
 	using System.Windows.Forms;
 
 	public class WorkFolder : IDisposable
@@ -22,6 +23,12 @@ namespace AutoTest.Tests
 			m_sOldDirectory = Environment.CurrentDirectory;
 			m_sPath = Path.Combine(Path.GetTempPath(), "autotest-" + Guid.NewGuid().ToString("N"));
 			CopyFolder(Path.Combine(RepoRoot, "data"), m_sPath);
+			// The release date the start command lays on the shipped archives.
+			foreach (string sArchive in new string[] { "VoiceOver/aa00001.bin", "Video/HPT Intro.bin" })
+			{
+				if (File.Exists(Path.Combine(m_sPath, sArchive)))
+					File.SetLastWriteTime(Path.Combine(m_sPath, sArchive), new DateTime(2006, 11, 6));
+			}
 			Environment.CurrentDirectory = m_sPath;
 			m_timerMessages.Interval = 50;
 			m_timerMessages.Tick += new EventHandler(timerMessages_Tick);
@@ -48,6 +55,55 @@ namespace AutoTest.Tests
 		public List<string> Messages
 		{
 			get { return m_listMessages; }
+		}
+
+		/// <summary>A new learner as the logon form makes one.</summary>
+		public static CLearner NewLearner(string sName, string sPassword)
+		{
+			CLearner oLearner = new CLearner();
+			oLearner.Name = sName;
+			oLearner.Password = sPassword;
+			oLearner.FileName = sName + ".lnr";
+			oLearner.QuestionBankFile = "QuestionBank.xml";
+			oLearner.VoiceOverLanguage = "en";
+			return oLearner;
+		}
+
+		/// <summary>Opens the main window and logs the learner on through its own logon handler.</summary>
+		public static FormMain StartMain(CLearner oLearner)
+		{
+			FormMain oMain = new FormMain();
+			oMain.Show();
+			AutoTestEventArgs e = new AutoTestEventArgs();
+			e.Learner = oLearner;
+			Invoke(oMain, "OnLogon", oMain, e);
+			Application.DoEvents();
+			return oMain;
+		}
+
+		/// <summary>Reads a private field, such as a child form of FormMain.</summary>
+		public static T Field<T>(object o, string sName)
+		{
+			return (T)o.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+		}
+
+		/// <summary>Calls a private method, such as an event handler.</summary>
+		public static object Invoke(object o, string sName, params object[] args)
+		{
+			return o.GetType().GetMethod(sName, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+		}
+
+		/// <summary>Finds a control of a form by its name.</summary>
+		public static T Find<T>(Control oParent, string sName) where T : Control
+		{
+			return (T)oParent.Controls.Find(sName, true)[0];
+		}
+
+		/// <summary>Clicks a button of a form, found by its name.</summary>
+		public static void Click(Control oParent, string sName)
+		{
+			Find<Button>(oParent, sName).PerformClick();
+			Application.DoEvents();
 		}
 
 		public void Dispose()
