@@ -76,6 +76,7 @@ namespace AutoTest
 			// 
 			// FormEntry
 			// 
+			this.AutoScale = false;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.BackColor = System.Drawing.SystemColors.HighlightText;
 			this.ClientSize = new System.Drawing.Size(790, 512);
@@ -84,7 +85,9 @@ namespace AutoTest
 			this.Controls.Add(this.lblText);
 			this.Controls.Add(this.lblTitle);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+			this.Location = new System.Drawing.Point(0, 0);
 			this.Name = "FormEntry";
+			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.Text = "AutoTest";
 			this.Load += new System.EventHandler(this.FormEntry_Load);
 			this.ResumeLayout(false);

@@ -112,6 +112,7 @@ namespace AutoTest
 			// FormLogon
 			// 
 			this.AcceptButton = this.btnLogon;
+			this.AutoScale = false;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.BackColor = System.Drawing.SystemColors.HighlightText;
 			this.ClientSize = new System.Drawing.Size(790, 512);
@@ -123,7 +124,9 @@ namespace AutoTest
 			this.Controls.Add(this.lblName);
 			this.Controls.Add(this.lblTitle);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+			this.Location = new System.Drawing.Point(0, 0);
 			this.Name = "FormLogon";
+			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.Text = "Log on";
 			this.Load += new System.EventHandler(this.FormLogon_Load);
 			this.ResumeLayout(false);

@@ -62,6 +62,7 @@ namespace AutoTest
 			// 
 			// Welcome
 			// 
+			this.AutoScale = false;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.BackColor = System.Drawing.SystemColors.HighlightText;
 			this.ClientSize = new System.Drawing.Size(790, 512);
@@ -69,7 +70,9 @@ namespace AutoTest
 			this.Controls.Add(this.lblText);
 			this.Controls.Add(this.lblTitle);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+			this.Location = new System.Drawing.Point(0, 0);
 			this.Name = "Welcome";
+			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.Text = "Welcome";
 			this.Load += new System.EventHandler(this.Welcome_Load);
 			this.ResumeLayout(false);
