@@ -555,7 +555,7 @@ namespace AutoTest {
 					}
 				}
 				m_arrAudioFileNames.Sort();
-				txtNoOfFiles.Text = m_arrFileNames.Count.ToString();
+				txtNoOfFiles.Text = m_arrAudioFileNames.Count.ToString();
 				Cursor.Current = Cursors.Default;
 			}
 		}
@@ -841,6 +841,7 @@ namespace AutoTest {
 				// with other letter case, such as ".WAV", are skipped.
 				string[] filePaths = Directory.GetFiles(VOICEANDPICS);
 				fWrite = File.Create(VOICEANDPICS + "/aa00001.bin");
+				VO.Clear();
 				foreach ( string wavPath in filePaths )	{
 					if ( wavPath.Substring(wavPath.LastIndexOf('.'))  != ".wav" ) 
 						continue;
@@ -880,7 +881,7 @@ namespace AutoTest {
 		}
 
 		/// <summary>
-		/// Packs every file in the pics folder, with no extension filter, in the same offset and
+		/// Packs every file in the pics folder except its own ".bin" output, in the same offset and
 		/// length way as btnConvertAudio_Click. Here the index key is the lowercase relative path,
 		/// for example "pics/x.bmp", not the bare name.
 		/// </summary>
@@ -894,7 +895,10 @@ namespace AutoTest {
 				const string PICS="pics";
 				string[] filePaths = Directory.GetFiles(PICS + "/");
 				fWrite = File.Create(PICS + "/aardvark1.bin");
+				PG.Clear();
 				foreach ( string picPath in filePaths )	{
+					if (picPath.EndsWith(".bin"))
+						continue;
 					if (!File.Exists(picPath)) {
 						MessageBox.Show(picPath + " does not exist");
                     }
