@@ -120,6 +120,12 @@ namespace AxWMPLib
 			}
 		}
 
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			e.Graphics.DrawString(Position.ToString("0.0") + " s  " + m_State, Font, System.Drawing.Brushes.Gray, 4, 4);
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
@@ -149,6 +155,7 @@ namespace AxWMPLib
 			if (m_State != state)
 			{
 				m_State = state;
+				Invalidate();
 				if (PlayStateChange != null)
 					PlayStateChange(this, new _WMPOCXEvents_PlayStateChangeEvent((int)state));
 			}
@@ -156,6 +163,7 @@ namespace AxWMPLib
 
 		private void timerEnd_Tick(object sender, EventArgs e)
 		{
+			Invalidate();
 			CheckForEnd();
 		}
 
@@ -173,7 +181,7 @@ namespace AxWMPLib
 				AxWindowsMediaPlayer p = m_oPlayer;
 				if (p.m_sURL == "" || p.m_State == WMPPlayState.wmppsPlaying)
 					return;
-				if (p.m_State == WMPPlayState.wmppsMediaEnded || p.m_State == WMPPlayState.wmppsStopped)
+				if (p.m_dDuration > 0 && p.m_dStartPosition >= p.m_dDuration)
 					p.m_dStartPosition = 0;
 				p.m_oClock.Reset();
 				p.m_oClock.Start();
