@@ -1,22 +1,34 @@
 /*
- * SKELETON: to be written.
+ * The result screen of a failed test: FormEndTest's screen, with its score, pass mark, time-out
+ * note and its Repeat test and Review errors events, under a heading that says the test was not
+ * passed.
  */
 namespace AutoTest
 {
 	using System;
+	using System.Drawing;
 	using System.Windows.Forms;
 
-	public class FormFailTest : System.Windows.Forms.Form
+	public class FormFailTest : FormEndTest
 	{
-		public event RepeatTestEventHandler m_evRepeatTest;
-		public event ReviewErrorsEventHandler m_evReviewErrors;
-
-		private CLearner m_oLearner;
-
-		public CLearner Learner
+		public FormFailTest()
 		{
-			get { return m_oLearner; }
-			set { m_oLearner = value; }
+			InitializeComponent();
+		}
+
+		private void InitializeComponent()
+		{
+			this.SuspendLayout();
+			// 
+			// lblTitle
+			// 
+			this.lblTitle.ForeColor = System.Drawing.Color.Red;
+			this.lblTitle.Text = "Sorry: you did not pass";
+			// 
+			// FormFailTest
+			// 
+			this.Name = "FormFailTest";
+			this.ResumeLayout(false);
 		}
 	}
 }
