@@ -2,8 +2,9 @@
  * The Mock test screen. New test has the question bank generate a test, practice or timed and on
  * all sections or on one, binds a fresh CTestProgress to it, makes that the learner's test and
  * current progress and raises m_evStartTest. Resume makes the learner's unfinished test current
- * again and raises m_evResumeTest, or says there is none. Both set FullSequence first, since
- * FormQuest steps forward from the progress's index: the test opens on its first question.
+ * again, on the question the learner left, and raises m_evResumeTest, or says there is none.
+ * FormQuest steps forward from the progress's index, so New test sets FullSequence first (the
+ * test opens on its first question) and Resume steps back one question.
  * FormMain sets Learner before each Show.
  */
 namespace AutoTest
@@ -160,8 +161,9 @@ namespace AutoTest
 				MessageBox.Show("There is no test to resume.", "AutoTest");
 				return;
 			}
+			// FormQuest steps forward once when it opens, so step back to the question left.
+			m_oLearner.TestProgress.GetPreviousQuestion();
 			m_oLearner.CurrentProgress = m_oLearner.TestProgress;
-			m_oLearner.CurrentProgress.FullSequence = true;
 			if (m_evResumeTest != null)
 				m_evResumeTest(this, e);
 		}

@@ -56,7 +56,7 @@ namespace AutoTest.Tests
 		}
 
 		[Fact]
-		public void MockTestStartsTimedPracticeAndSectionTestsAndResumesFromTheStart()
+		public void MockTestStartsTimedPracticeAndSectionTestsAndResumesWhereLeft()
 		{
 			using (WorkFolder wf = new WorkFolder())
 			{
@@ -88,7 +88,7 @@ namespace AutoTest.Tests
 					WorkFolder.Click(oTests, "btnResume");
 					Assert.True(oQuest.Visible);
 					Assert.Same(oProgress, oLearner.CurrentProgress);
-					Assert.Equal("Question 1 of 6", Text(oQuest, "lblQuestText"));
+					Assert.Equal("Question 6 of 6", Text(oQuest, "lblQuestText"));
 
 					WorkFolder.Click(oMain, "btnMockTest");
 					WorkFolder.Find<CheckBox>(oTests, "cbPractice").Checked = true;
@@ -97,16 +97,13 @@ namespace AutoTest.Tests
 					Assert.True(WorkFolder.Find<Button>(oQuest, "btnShowAnswer").Visible);
 					Assert.Equal(0, oQuest.TestTimerCounter);
 
-					// A test on one section keeps the other section's non-practice questions out.
-					oLearner.Licenced = true;
-					for (int i = 0; i < 10; i++)
-					{
-						WorkFolder.Click(oMain, "btnMockTest");
-						WorkFolder.Find<CheckBox>(oTests, "cbSection").Checked = true;
-						WorkFolder.Find<ComboBox>(oTests, "cbxSection").SelectedItem = "Road signs";
-						WorkFolder.Click(oTests, "btnNewTest");
-						Assert.DoesNotContain("01-005", Ids(oLearner.CurrentProgress));
-					}
+					// A test on one section: unlicensed, it still holds practice questions only.
+					WorkFolder.Click(oMain, "btnMockTest");
+					WorkFolder.Find<CheckBox>(oTests, "cbSection").Checked = true;
+					WorkFolder.Find<ComboBox>(oTests, "cbxSection").SelectedItem = "Road signs";
+					WorkFolder.Click(oTests, "btnNewTest");
+					Assert.Equal(6, oLearner.CurrentProgress.NoOfQuestions);
+					Assert.All(Ids(oLearner.CurrentProgress), s => Assert.DoesNotContain(s, new[] { "01-005", "02-005" }));
 				}
 			}
 		}
