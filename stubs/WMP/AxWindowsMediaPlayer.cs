@@ -95,21 +95,6 @@ namespace AxWMPLib
 		{
 		}
 
-		/// <summary>
-		/// Checks the clock against the clip's length; the form's own 100 ms timer does the same
-		/// work in the real control's media thread.
-		/// </summary>
-		public void CheckForEnd()
-		{
-			if (m_State == WMPPlayState.wmppsPlaying && m_dDuration > 0 && Position >= m_dDuration)
-			{
-				m_oClock.Reset();
-				m_dStartPosition = m_dDuration;
-				m_timerEnd.Stop();
-				SetState(WMPPlayState.wmppsMediaEnded);
-			}
-		}
-
 		protected override void OnClick(EventArgs e)
 		{
 			base.OnClick(e);
@@ -161,10 +146,20 @@ namespace AxWMPLib
 			}
 		}
 
+		/// <summary>
+		/// Repaints the position and ends the clip when the clock reaches its length, as the real
+		/// control's media thread does.
+		/// </summary>
 		private void timerEnd_Tick(object sender, EventArgs e)
 		{
 			Invalidate();
-			CheckForEnd();
+			if (m_State == WMPPlayState.wmppsPlaying && m_dDuration > 0 && Position >= m_dDuration)
+			{
+				m_oClock.Reset();
+				m_dStartPosition = m_dDuration;
+				m_timerEnd.Stop();
+				SetState(WMPPlayState.wmppsMediaEnded);
+			}
 		}
 
 		private class PlayerControls : IWMPControls

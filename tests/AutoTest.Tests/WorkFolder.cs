@@ -46,11 +46,6 @@ namespace AutoTest.Tests
 			}
 		}
 
-		public string Folder
-		{
-			get { return m_sPath; }
-		}
-
 		/// <summary>The texts of the message boxes closed so far.</summary>
 		public List<string> Messages
 		{
