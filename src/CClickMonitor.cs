@@ -57,7 +57,7 @@ namespace AutoTest {
           // Walks the scores from the end and adds each value at which a run stops rising,
           // ignoring repeats: scores 2, 5, 3 read backwards as 3, 5, 2, which gives 5 plus the
           // final 2, so 7.
-          for(int z = m_iClickCount; z >= 0; z--) {
+          for(int z = m_iClickCount - 1; z >= 0; z--) {
             if(m_arrScore[z] > iPrev) {
               iPrev = m_arrScore[z];
             } else if(m_arrScore[z] < iPrev) {

@@ -119,8 +119,14 @@ namespace AutoTest.Tests
 				WorkFolder.Click(oClips, "btnPractise");
 				Assert.InRange(oPlayer.Ctlcontrols.currentPosition, 20.0, 21.0);
 				Assert.Equal(Color.GhostWhite.ToArgb(), FlagColour(WorkFolder.Find<Label>(oClips, "lblFlags"), 0).ToArgb());
+				WorkFolder.Invoke(oPlayer, "OnClick", EventArgs.Empty);
 				oPlayer.Ctlcontrols.currentPosition = 25.2;
 				Assert.Equal("You have scored 5 on this clip", ClickAndEnd(oClips, "c50", 39.9));
+				// Practised again, one click in the fourth part scores 2: the earlier run's 5 is
+				// not counted.
+				WorkFolder.Click(oClips, "btnPractise");
+				oPlayer.Ctlcontrols.currentPosition = 28.2;
+				Assert.Equal("You have scored 2 on this clip", ClickAndEnd(oClips, "c20", 39.9));
 				oClips.MdiParent.Close();
 			}
 		}
