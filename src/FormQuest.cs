@@ -1594,10 +1594,13 @@ namespace AutoTest
 					if (m_iTestTimerCounter <= CLearner.QB.WarningTrigger * 2)
 						lblTimer.Text = "";
 				}
-				// The counter reaches zero just once, so TimedOut is set and m_evTimeout raised a
-				// single time; after that the countdown branch stops running.
+				// The counter reaches zero just once, so the question on screen is scored, TimedOut
+				// set and m_evTimeout raised a single time; after that the countdown branch stops
+				// running.
 				if (--m_iTestTimerCounter == 0)
 				{
+					if (m_oProgress.CurrentResult != null)
+						m_oProgress.CurrentQuestionResult = CheckForCorrectAnswer();
 					m_oProgress.TimedOut = true;
 					if (m_evTimeout != null)
 					{

@@ -203,8 +203,12 @@ namespace AutoTest.Tests
 					AnswerAndEnd(oMain, oLearner, 6);
 					WorkFolder.Click(Form<FormEndTest>(oMain, "m_formEndTest"), "btnRepeat");
 					AnswerAndEnd(oMain, oLearner, 1);
-					// A test left to run out of time ends on the fail screen.
+					// A test left to run out of time ends on the fail screen, the question on screen
+					// scored.
 					FormQuest oQuest = NewTest(oMain);
+					CQuestionResult oOnScreen = oLearner.CurrentProgress.CurrentResult;
+					foreach (int iOption in CLearner.QB.GetQuestion(oOnScreen).CorrectAnswers)
+						oOnScreen.CheckedArray[iOption - 1] = true;
 					oQuest.TestTimerCounter = 2;
 					FormFailTest oFail = Form<FormFailTest>(oMain, "m_formFailTest");
 					for (int i = 0; i < 100 && !oFail.Visible; i++)
@@ -218,7 +222,7 @@ namespace AutoTest.Tests
 					WorkFolder.Click(oMain, "btnProgress");
 					FormHistory oHistory = Form<FormHistory>(oMain, "m_formHistory");
 					ListView lv = WorkFolder.Find<ListView>(oHistory, "lvHistory");
-					Assert.Equal(new[] { "6 out of 6 Pass No No", "1 out of 6 Fail Yes No", "0 out of 6 Fail No Yes" },
+					Assert.Equal(new[] { "6 out of 6 Pass No No", "1 out of 6 Fail Yes No", "1 out of 6 Fail No Yes" },
 						lv.Items.Cast<ListViewItem>().Select(o => string.Join(" ", o.SubItems.Cast<ListViewItem.ListViewSubItem>().Skip(1).Select(s => s.Text))));
 					Assert.False(WorkFolder.Find<Button>(oHistory, "btnRepeat").Enabled);
 
