@@ -1671,7 +1671,7 @@ namespace AutoTest
 
 		/// <summary>
 		/// Raises the review event before it stores the current question's correctness in
-		/// CurrentQuestionResult.
+		/// CurrentQuestionResult and hands the result to the learner's error list.
 		/// </summary>
 		private void btnReview_Click(object sender, System.EventArgs e)
 		{
@@ -1682,7 +1682,10 @@ namespace AutoTest
 					m_evReview(this, e);
 				}
 				if (m_oProgress.CurrentResult != null)
+				{
 					m_oProgress.CurrentQuestionResult = CheckForCorrectAnswer();
+					m_oLearner.AddToQuestionsInError(m_oProgress.CurrentResult);
+				}
 			}
 		}
 

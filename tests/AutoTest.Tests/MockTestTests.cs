@@ -287,9 +287,10 @@ namespace AutoTest.Tests
 				FormMain oMain = WorkFolder.StartMain(oLearner);
 				NewTest(oMain);
 				AnswerAndEnd(oMain, oLearner, 0);
-				// The message box is closed unanswered, which is taken as No.
+				// The last question, left through Review, counts too. The message box is closed
+				// unanswered, which is taken as No.
 				oMain.Close();
-				Assert.Contains("You answered 5 questions wrongly during this session. Would you like to go over them again?", wf.Messages);
+				Assert.Contains("You answered 6 questions wrongly during this session. Would you like to go over them again?", wf.Messages);
 				using (FileStream fs = File.OpenRead("fay.lnr"))
 					Assert.Single(((CLearner)new BinaryFormatter().Deserialize(fs)).History);
 			}
