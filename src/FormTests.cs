@@ -4,7 +4,8 @@
  * current progress and raises m_evStartTest. Resume makes the learner's unfinished test current
  * again, on the question the learner left, and raises m_evResumeTest, or says there is none.
  * FormQuest steps forward from the progress's index, so New test sets FullSequence first (the
- * test opens on its first question) and Resume steps back one question.
+ * test opens on its first question) and Resume steps back one question, or sets FullSequence
+ * when a review ran past the test's end.
  * FormMain sets Learner before each Show.
  */
 namespace AutoTest
@@ -161,8 +162,12 @@ namespace AutoTest
 				MessageBox.Show("There is no test to resume.", "AutoTest");
 				return;
 			}
-			// FormQuest steps forward once when it opens, so step back to the question left.
-			m_oLearner.TestProgress.GetPreviousQuestion();
+			// FormQuest steps forward once when it opens, so step back to the question left; a
+			// review that ran past its end left none, so the test opens again on its first question.
+			if (m_oLearner.TestProgress.CurrentResult == null)
+				m_oLearner.TestProgress.FullSequence = true;
+			else
+				m_oLearner.TestProgress.GetPreviousQuestion();
 			m_oLearner.CurrentProgress = m_oLearner.TestProgress;
 			if (m_evResumeTest != null)
 				m_evResumeTest(this, e);

@@ -139,6 +139,12 @@ namespace AutoTest.Tests
 					Assert.Equal("Complete: 1", Text(oReview, "lblComplete"));
 					Assert.False(WorkFolder.Find<Button>(oReview, "btnReviewFlagged").Enabled);
 					Assert.True(WorkFolder.Find<Button>(oReview, "btnReviewIncomplete").Enabled);
+					// Resumed from there, the test opens again on its first question.
+					WorkFolder.Click(oMain, "btnMockTest");
+					WorkFolder.Click(Form<FormTests>(oMain, "m_formTests"), "btnResume");
+					Assert.True(oQuest.Visible);
+					Assert.Equal("Question 1 of 6", Text(oQuest, "lblQuestText"));
+					WorkFolder.Click(oQuest, "btnReview");
 
 					WorkFolder.Click(oReview, "btnReviewIncomplete");
 					Assert.Equal("Question 2 of 6", Text(oQuest, "lblQuestText"));
