@@ -5,7 +5,7 @@
  * again, on the question the learner left, and raises m_evResumeTest, or says there is none.
  * FormQuest steps forward from the progress's index, so New test sets FullSequence first (the
  * test opens on its first question) and Resume steps back one question, or sets FullSequence
- * when a review ran past the test's end.
+ * when the test was left in a flagged or incomplete review or a review ran past its end.
  * FormMain sets Learner before each Show.
  */
 namespace AutoTest
@@ -162,9 +162,9 @@ namespace AutoTest
 				MessageBox.Show("There is no test to resume.", "AutoTest");
 				return;
 			}
-			// FormQuest steps forward once when it opens, so step back to the question left; a
-			// review that ran past its end left none, so the test opens again on its first question.
-			if (m_oLearner.TestProgress.CurrentResult == null)
+			// FormQuest steps forward once when it opens, so step back to the question left; a test
+			// left in a flagged or incomplete review, or past its end, opens again on its first question.
+			if (m_oLearner.TestProgress.CurrentResult == null || !m_oLearner.TestProgress.FullSequence)
 				m_oLearner.TestProgress.FullSequence = true;
 			else
 				m_oLearner.TestProgress.GetPreviousQuestion();

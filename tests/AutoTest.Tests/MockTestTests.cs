@@ -89,6 +89,17 @@ namespace AutoTest.Tests
 					Assert.True(oQuest.Visible);
 					Assert.Same(oProgress, oLearner.CurrentProgress);
 					Assert.Equal("Question 6 of 6", Text(oQuest, "lblQuestText"));
+					// Left in a flagged review after unflagging the question on screen: the test
+					// opens again on its first question.
+					WorkFolder.Click(oQuest, "btnFlag");
+					WorkFolder.Click(oQuest, "btnReview");
+					WorkFolder.Click(Form<FormReview>(oMain, "m_formReview"), "btnReviewFlagged");
+					Assert.Equal("Question 6 of 6", Text(oQuest, "lblQuestText"));
+					WorkFolder.Click(oQuest, "btnFlag");
+					WorkFolder.Click(oMain, "btnProgress");
+					WorkFolder.Click(oMain, "btnMockTest");
+					WorkFolder.Click(oTests, "btnResume");
+					Assert.Equal("Question 1 of 6", Text(oQuest, "lblQuestText"));
 
 					WorkFolder.Click(oMain, "btnMockTest");
 					WorkFolder.Find<CheckBox>(oTests, "cbPractice").Checked = true;
