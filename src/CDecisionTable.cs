@@ -2,7 +2,7 @@
  * Runs a task's flow as a table of rows keyed by label. Initialise must run first: it creates the
  * pull stack, which is not serialized, and makes the first key the current row. Each GetAction
  * call then walks from the current row, testing rows against the event until one matches, an
- * end-stop row fails, or a label is missing. It leaves the current row where the next call will
+ * end-stop row fails, the last row fails with no NextFalse, or a label is missing. It leaves the current row where the next call will
  * resume. The labels cont and pull are resolved during the walk instead of being looked up, and
  * the remaining methods edit the table or fill Windows Forms controls from it.
  */
@@ -107,9 +107,10 @@ namespace AutoTest
         ContinueAction = false;
         bool bSuccess = false;
         while(!bSuccess) {
-          dTRow = (CDTRow)m_Table[m_sCurrentRow];
-          // If the current label has no row, the walk ends and returns NoAction.
-          if(dTRow != null) {
+          // If the current label has no row, the walk ends and returns NoAction, and dTRow keeps
+          // the row tested last.
+          if(m_Table[m_sCurrentRow] != null) {
+            dTRow = (CDTRow)m_Table[m_sCurrentRow];
             bSuccess = dTRow.IsMatch(Event, lEventValue);
             // On a match the walk stops here and keeps this row's action and value, and the next
             // call starts from NextTrue.
@@ -130,17 +131,19 @@ namespace AutoTest
               }
               else {
                 // With no NextFalse, steps to the following row in sort order; on the last row the
-                // current row is left unchanged.
+                // current row is left unchanged and the walk ends with NoAction.
                 int nIndex = m_Table.IndexOfKey(dTRow.Label);
                 if(++nIndex < m_Table.Count) {
-                  dTRow = (CDTRow)m_Table.GetByIndex(nIndex);
-                  if(dTRow != null)
-                    m_sCurrentRow = dTRow.Label;
+                  CDTRow dTNextRow = (CDTRow)m_Table.GetByIndex(nIndex);
+                  if(dTNextRow != null)
+                    m_sCurrentRow = dTNextRow.Label;
+                }
+                else {
+                  bSuccess = true;
                 }
               }
-              // In the fall-through case dTRow already refers to the following row, so that row's
-              // PopLabel is the one pushed. Insert at 0 and RemoveAt 0 make the stack last in,
-              // first out.
+              // The failing row's PopLabel is pushed, also when it falls through. Insert at 0 and
+              // RemoveAt 0 make the stack last in, first out.
               if(dTRow.PopLabel != "") {
                 m_arrStack.Insert(0, dTRow.PopLabel);
               }
@@ -177,7 +180,7 @@ namespace AutoTest
         // A current label that is not in the table is reported here, after the action has been
         // chosen, and that action is still returned.
         if(!m_Table.ContainsKey(m_sCurrentRow)) {
-          MessageBox.Show("Label " + m_sCurrentRow + "at " + dTRow.Label + "not found");
+          MessageBox.Show("Label " + m_sCurrentRow + (dTRow != null ? "at " + dTRow.Label : "") + "not found");
         }
         return retAction;
       }

@@ -271,6 +271,7 @@ namespace AutoTest
               break;
             case Action.ContAndTime:
               m_lSecondsFromTimeout = DecisionTable.ActionValue;
+              ContinueClip();
               break;
             case Action.SetTrigger:
               m_lPositionTrigger = DecisionTable.ActionValue;

@@ -651,6 +651,7 @@ namespace AutoTest
 			System.Diagnostics.Process myProcess=new System.Diagnostics.Process();
 			myProcess.StartInfo.FileName=sFilePath;
 			myProcess.Start();
+			myProcess.Dispose();
 		}
 
 		private void btnClip1_Click(object sender, System.EventArgs e)

@@ -63,6 +63,17 @@ namespace AutoTest.Tests
 				Assert.Equal("Continue", cbPause.Text);
 				cbPause.Checked = false;
 				Assert.Equal(WMPPlayState.wmppsPlaying, oPlayer.playState);
+				// A row that goes on with a timeout resumes the paused clip, as one with a trigger does.
+				cbPause.Checked = true;
+				CHPClip oClip = WorkFolder.Field<CHPClip>(oClips, "m_CurrentClip");
+				CDecisionTable dtClip = oClip.DecisionTable;
+				oClip.DecisionTable = new CDecisionTable();
+				oClip.DecisionTable.AddRow("a0", new CDTRow("a0", Event.None, 0, "a0", "", "", Action.ContAndTime, 50, false));
+				oClip.DecisionTable.Initialise();
+				oClip.PassEvent(Event.ContinueClip, 0);
+				Assert.Equal(WMPPlayState.wmppsPlaying, oPlayer.playState);
+				Assert.Equal("Pause", cbPause.Text);
+				oClip.DecisionTable = dtClip;
 				WorkFolder.Click(oClips, "btnStop");
 				Assert.Equal(WMPPlayState.wmppsStopped, oPlayer.playState);
 				Assert.StartsWith("You have been penalised", WorkFolder.Find<Label>(oClips, "lblTimer").Text);
@@ -209,6 +220,21 @@ namespace AutoTest.Tests
 				Assert.Equal(Action.StopClip, dt.GetAction(Event.Stop, 0));
 				Assert.Equal("e0", dt.CurrentRow);
 				Assert.Empty(wf.Messages);
+
+				// A failing row with no NextFalse pushes its own label and falls through; the last
+				// row failing so ends the walk; a label with no row is reported at each call.
+				dt = new CDecisionTable();
+				dt.AddRow("a0", new CDTRow("a0", Event.UserClick, 0, "pull", "", "a0", Action.LogClick, 1, false));
+				dt.AddRow("a1", new CDTRow("a1", Event.Pause, 0, "pull", "", "", Action.PauseClip, 0, false));
+				dt.Initialise();
+				Assert.Equal(Action.NoAction, dt.GetAction(Event.Stop, 0));
+				Assert.Equal("a1", dt.CurrentRow);
+				Assert.Equal(Action.PauseClip, dt.GetAction(Event.Pause, 0));
+				Assert.Equal("a0", dt.CurrentRow);
+				dt.Initialise();
+				Assert.Equal(Action.LogClick, dt.GetAction(Event.UserClick, 0));
+				Assert.Equal(Action.NoAction, dt.GetAction(Event.UserClick, 0));
+				Assert.Equal(new string[] { "Pop/pull stack empty at a0", "Label pullat a0not found", "Label pullnot found" }, wf.Messages.ToArray());
 			}
 		}
 
