@@ -607,25 +607,29 @@ namespace AutoTest {
 		/// followed by one list item per line.
 		/// </summary>
 		private void WriteListsToFiles(ListBox lbOrphans, ListBox lbVoids) {
+			StreamWriter sr1 = null;
+			StreamWriter sr2 = null;
 			try {
 				ListBox.ObjectCollection orphans = lbOrphans.Items;
 				ListBox.ObjectCollection voids = lbVoids.Items;
 				string pathOrphans = @"c:\AutoTest\Orphans.csv";
 				string pathVoids = @"c:\AutoTest\Voids.csv";
 
-				StreamWriter sr1 = File.CreateText(pathOrphans);
-				StreamWriter sr2 = File.CreateText(pathVoids);
+				sr1 = File.CreateText(pathOrphans);
+				sr2 = File.CreateText(pathVoids);
 				sr1.WriteLine("ORPHANS");
 				sr2.WriteLine("VOIDS");
 				for (int i=0;i<orphans.Count;i++)
 					sr1.WriteLine(orphans[i]);
 				for (int i=0;i<voids.Count;i++)
 					sr2.WriteLine(voids[i]);
-				sr1.Close();
-				sr2.Close();
 			}
 			catch (Exception ex) {
 				MessageBox.Show(ex.Message);
+			}
+			finally {
+				if (sr1 != null) sr1.Close();
+				if (sr2 != null) sr2.Close();
 			}
 		}
 
@@ -843,7 +847,7 @@ namespace AutoTest {
 				fWrite = File.Create(VOICEANDPICS + "/aa00001.bin");
 				VO.Clear();
 				foreach ( string wavPath in filePaths )	{
-					if ( wavPath.Substring(wavPath.LastIndexOf('.'))  != ".wav" ) 
+					if ( Path.GetExtension(wavPath)  != ".wav" ) 
 						continue;
 
 					if (!File.Exists(wavPath)) {
