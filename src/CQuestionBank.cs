@@ -329,7 +329,11 @@ namespace AutoTest
 			CQuestionId[] ids = new CQuestionId[m_iTestSample];
 			Random rnd = new Random();
 			int index = 0;
-			while(index < m_iTestSample)
+			//Questions drawn since the sample last changed: once every question has been drawn and
+			//none taken, no more can be had, and the test is made from the ids there are
+			bool[] arrDrawn = new bool[m_iTotalNoOfQuestions + 1];
+			int iDrawn = 0;
+			while(index < m_iTestSample && iDrawn < m_iTotalNoOfQuestions)
 			{
 				bool ok = true;
                 int section = rnd.Next(1, m_iMaxSections + 1);
@@ -339,6 +343,11 @@ namespace AutoTest
                 CQuestion q = this.GetQuestion(id);
                 id.Group = q.QuestionGroup;
                 id.Ordinal = q.Id.Ordinal;
+				if(!arrDrawn[id.Ordinal])
+				{
+					arrDrawn[id.Ordinal] = true;
+					iDrawn++;
+				}
 
 				lnr.GetWeighting(id);
 
@@ -381,7 +390,11 @@ namespace AutoTest
 								if(chk.Group == id.Group)
 								{
 									if(id.Weighting < chk.Weighting)
+									{
 										ids[j] = id;
+										arrDrawn = new bool[m_iTotalNoOfQuestions + 1];
+										iDrawn = 0;
+									}
 									ok = false;
 								}
 							}
@@ -433,8 +446,13 @@ namespace AutoTest
 				}
 
 				if(ok)
+				{
 					ids[index++] = id;
+					arrDrawn = new bool[m_iTotalNoOfQuestions + 1];
+					iDrawn = 0;
+				}
 			}
+			Array.Resize(ref ids, index);
 
 			bool bLooping = true;
 
@@ -453,9 +471,9 @@ namespace AutoTest
 				}
 			}
 
-			test.QuestionIds = new CQuestionId[m_iNoOfTestQuestions];
+			test.QuestionIds = new CQuestionId[Math.Min(m_iNoOfTestQuestions, index)];
 			
-			Array.Copy(ids, test.QuestionIds, m_iNoOfTestQuestions);
+			Array.Copy(ids, test.QuestionIds, test.QuestionIds.Length);
             
 			try
 			{

@@ -291,6 +291,21 @@ namespace AutoTest.Tests
 					WorkFolder.Invoke(oQuest, "panelOp1_DoubleClick", oQuest, EventArgs.Empty);
 					Assert.Equal("Question 2 of 6", Text(oQuest, "lblQuestText"));
 					Assert.True(oLearner.CurrentProgress.GetQuestionResult(0).CheckedArray[0]);
+
+					// Two more questions that are not for practice leave this learner 7 for the
+					// bank's sample of 8: the test is made from those there are.
+					foreach (string sFile in new[] { "Quest/q0106.xml", "Quest/q0206.xml" })
+						File.WriteAllText(sFile, File.ReadAllText(sFile).Replace("<practice>1", "<practice>0"));
+					CQuestionBank oBank = new CQuestionBank();
+					oBank.FileName = "QuestionBank.xml";
+					Assert.True(oBank.CreateFromXML());
+					CTest oTest = new CTest();
+					Thread oThread = new Thread(() => oBank.GenerateTest(oTest, oLearner));
+					oThread.IsBackground = true;
+					oThread.Start();
+					Assert.True(oThread.Join(10000));
+					Assert.Equal(6, oTest.QuestionIds.Length);
+					Assert.All(oTest.QuestionIds, o => Assert.DoesNotContain(o.Text, new[] { "01-004", "01-005", "01-006", "02-005", "02-006" }));
 				}
 			}
 		}
