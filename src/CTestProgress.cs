@@ -5,9 +5,9 @@
  * and raises m_dgQuestionEvent with start or end markers. Setting FullSequence, FlaggedSequence or
  * IncompleteSequence resets the index to -1 and announces BeforeStart, so the next forward step
  * lands on the first eligible question. In review, search or sequence mode, moving past either end
- * wraps around. Counts, score and pass are recomputed from the results on every read, and
- * GetTestCopy and GetErrorReviewProgress build fresh progress objects for repeats and error
- * review.
+ * wraps around; when no result is eligible, the step ends where it began, with no question. Counts,
+ * score and pass are recomputed from the results on every read, and GetTestCopy and
+ * GetErrorReviewProgress build fresh progress objects for repeats and error review.
  */
 using System;
 using System.Collections;
@@ -401,6 +401,7 @@ namespace AutoTest
 
 				// search for next available question
 				int iPosn;
+				int iStart = m_iIndex;
 				// The index is advanced first and kept in step with iPosn, so a match leaves
 				// m_iIndex on it and no match leaves it at the result count. With 5 results, no
 				// filter and index 3, the call lands on 4 and marks AtEnd; the next call finds
@@ -433,11 +434,16 @@ namespace AutoTest
 					e.AfterEnd = true;
 					// In review, search or sequence mode the end wraps: the index goes back to -1,
 					// and a recursive call returns the first eligible question and fires its own
-					// event before this one fires.
+					// event before this one fires. A search that began at the start has seen every
+					// result, so it does not wrap; with none eligible the index goes back to where
+					// the step began and no question is returned.
 					if (this.Review || this.Search || this.Sequence)
 					{							
 						m_iIndex=-1;
-						oAns = GetNextQuestion();
+						if (iStart >= 0)
+							oAns = GetNextQuestion();
+						if (oAns == null)
+							m_iIndex = iStart;
 						e.AtStart = true;
 					}					
 				}
@@ -463,6 +469,7 @@ namespace AutoTest
 				
 				// search for next available question
 				int iPosn;
+				int iStart = m_iIndex;
 				// Mirror of the forward search: the index is decremented first, and when nothing
 				// matches it is left at -1.
 				for (iPosn = --m_iIndex ; iPosn>=0 ;iPosn-- )
@@ -492,9 +499,14 @@ namespace AutoTest
 					if (this.Review || this.Search || this.Sequence)
 					{							
 						// Setting the index to the count makes the recursive call start from the
-						// last result, so stepping back past the start wraps to the end.
+						// last result, so stepping back past the start wraps to the end; as going
+						// forward, a search that began at the end does not wrap, and with none
+						// eligible the index goes back to where the step began.
 						m_iIndex=m_oResults.GetLength(0);
-						oAns = GetPreviousQuestion();
+						if (iStart < m_oResults.GetLength(0))
+							oAns = GetPreviousQuestion();
+						if (oAns == null)
+							m_iIndex = iStart;
 						e.AtEnd = true;
 					}					
 				}

@@ -116,6 +116,15 @@ namespace AutoTest.Tests
 				Array.Sort(arrIds);
 				Assert.Equal("1-1 1-2 1-3 1-4 1-6 2-1 2-2 2-3 2-4 2-6", string.Join(" ", arrIds));
 				Assert.Equal("AutoTest sample theory test - Question bank (random)", WorkFolder.Find<Label>(oQuest, "lblName").Text);
+
+				// With a filter that no question meets (nothing is flagged), a step either way ends
+				// with no question, on the question shown.
+				oProgress = oLearner.CurrentProgress;
+				oProgress.FlaggedSequence = true;
+				oProgress.SearchAndSet(oQuest.Question.Id);
+				Assert.Null(oProgress.GetPreviousQuestion());
+				Assert.Null(oProgress.GetNextQuestion());
+				Assert.Equal(oQuest.Question.Id.Text, oProgress.CurrentResult.Text);
 			});
 		}
 
