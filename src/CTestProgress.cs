@@ -449,7 +449,8 @@ namespace AutoTest
 				}
 
 				// Fire event to listeners
-				m_dgQuestionEvent(this,e);
+				if(m_dgQuestionEvent!=null)
+					m_dgQuestionEvent(this,e);
 			}
 			return oAns;
 		}

@@ -192,6 +192,8 @@ namespace AutoTest.Tests
 					WorkFolder.Click(oPass, "btnRepeat");
 					Assert.True(oLearner.CurrentProgress.Repeated);
 					Assert.Equal(Ids(oLearner.History[0]), Ids(oLearner.CurrentProgress));
+					// A copy that no screen listens to steps all the same.
+					Assert.NotNull(oLearner.History[0].GetTestCopy().GetNextQuestion());
 					AnswerAndEnd(oMain, oLearner, 3);
 					FormFailTest oFail = Form<FormFailTest>(oMain, "m_formFailTest");
 					Assert.True(oFail.Visible);
