@@ -815,6 +815,7 @@ namespace AutoTest
 			try
 			{
 				BinaryFormatter bf = new BinaryFormatter();
+				bf.Binder = new CBankBinder();
                 bank = (CQuestionBank)bf.Deserialize(fs);
             }
 			catch(SerializationException e)
@@ -947,6 +948,22 @@ namespace AutoTest
 			}
 
 			return bOK;
+		}
+
+		/// <summary>Lets a question bank file name only the program's own types and the System.Drawing
+		/// structures they hold (a section's colour, an answer's rectangles), so that the formatter builds no
+		/// other type from a changed file</summary>
+		private class CBankBinder : SerializationBinder
+		{
+			public override Type BindToType(string sAssemblyName, string sTypeName)
+			{
+				Type type = typeof(CQuestionBank).Assembly.GetType(sTypeName);
+				if(type == null && (sTypeName == "System.Drawing.Color" || sTypeName == "System.Drawing.Rectangle"))
+					type = typeof(System.Drawing.Color).Assembly.GetType(sTypeName);
+				if(type == null)
+					throw new SerializationException(sTypeName + " is not a question bank type");
+				return type;
+			}
 		}
 
     }

@@ -5,6 +5,7 @@
 namespace AutoTest.Tests
 {
 	using System.IO;
+	using System.Runtime.Serialization.Formatters.Binary;
 	using System.Windows.Forms;
 	using Xunit;
 
@@ -78,6 +79,12 @@ namespace AutoTest.Tests
 				Assert.Equal(12, CLearner.QB.TotalNoOfQuestions);
 				Assert.True(WorkFolder.Find<Panel>(oMain, "panel1").Visible);
 				oMain.Close();
+
+				// A learner's logon refuses a bank file that holds anything but a bank.
+				using (FileStream fs = File.Create("QuestionBank.bin"))
+					new BinaryFormatter().Serialize(fs, new System.Collections.ArrayList());
+				WorkFolder.StartMain(WorkFolder.NewLearner("ann", "pw"));
+				Assert.Equal(new string[] { "Failed to deserialize. Reason: System.Collections.ArrayList is not a question bank type" }, wf.Messages);
 			}
 		}
 	}
