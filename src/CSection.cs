@@ -107,13 +107,15 @@ namespace AutoTest
 		#endregion
 
 		/// <summary> Fills the specified listbox with space delimited strings representing the question sequence in the 
-		/// section.</summary>
+		/// section; a slot that no map line filled is left out.</summary>
 		public void DisplayMapInListBox(ListBox lb)
 		{
 			ListBox.ObjectCollection lbItems = lb.Items;
 			string sPrefix = m_iOrdinal.ToString ("d2") + "-";
 			for (int iPosn=0;iPosn<m_arrQuestions.GetLength(0);iPosn++)
 			{
+				if (m_arrQuestions[iPosn] == null)
+					continue;
 				string sItem;
 				// strip directory from filename
 				string sFilename = m_arrQuestions[iPosn].FileName;

@@ -73,6 +73,11 @@ namespace AutoTest.Tests
 				Assert.True(oPreview.IsDisposed);
 				Assert.Null(WorkFolder.Field<FormQuest>(oAdmin, "m_formQuest"));
 				Assert.Empty(wf.Messages);
+
+				// A question whose file is missing is reported and left out of the map.
+				File.Delete("Quest/q0106.xml");
+				Assert.Equal(11, Items(OpenAdmin(), "lbFileName").Length);
+				Assert.Contains("Question 1-6 missing", wf.Messages);
 			}
 		}
 
