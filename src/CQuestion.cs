@@ -220,7 +220,7 @@ namespace AutoTest
 		/// Stops at the first problem: if the first line lacks &lt;AutoTestQuestion&gt;, or a later
 		/// line fails ParseXMLTag, a message box is shown and false is returned. Lines containing
 		/// &lt;/AutoTestQuestion&gt; are passed over, but reading goes on. The voice-over name is
-		/// only stored.
+		/// only stored. The file is closed however the reading ends.
 		/// </summary>
 		public bool CreateFromXML(string sFileName, string sVoiceOverFileName)
 		{
@@ -236,40 +236,47 @@ namespace AutoTest
 			int iLineNo = 0;
 			bool bInside = false;
 
-			while ((sLine = objSR.ReadLine()) != null)
+			try
 			{
-				sLine = sLine.Trim();
-				if (bInside == false)
+				while ((sLine = objSR.ReadLine()) != null)
 				{
-					iFind = sLine.IndexOf("<AutoTestQuestion>");
-					if (iFind >= 0)
+					sLine = sLine.Trim();
+					if (bInside == false)
 					{
-						bInside = true;
-						iLineNo = 1;
-						continue;
+						iFind = sLine.IndexOf("<AutoTestQuestion>");
+						if (iFind >= 0)
+						{
+							bInside = true;
+							iLineNo = 1;
+							continue;
+						}
+						else
+						{
+							MessageBox.Show("<AutoTestQuestion> not detected");
+							bSuccess = false;
+							break;
+						}
 					}
-					else
-					{
-						MessageBox.Show("<AutoTestQuestion> not detected");
-						bSuccess = false;
-						break;
-					}
-				}
 
-				iLineNo++;
-				iFind = sLine.IndexOf("</AutoTestQuestion>");
-				if (iFind < 0)
-				{
-					// A blank line, or a line whose first tag is not in the list, makes
-					// ParseXMLTag return false unless an element is being continued, and this ends
-					// the load.
-					if (!ParseXMLTag(sLine))
+					iLineNo++;
+					iFind = sLine.IndexOf("</AutoTestQuestion>");
+					if (iFind < 0)
 					{
-						MessageBox.Show("Error in parsing XML: line no " + iLineNo.ToString());
-						bSuccess = false;
-						break;
+						// A blank line, or a line whose first tag is not in the list, makes
+						// ParseXMLTag return false unless an element is being continued, and this ends
+						// the load.
+						if (!ParseXMLTag(sLine))
+						{
+							MessageBox.Show("Error in parsing XML: line no " + iLineNo.ToString());
+							bSuccess = false;
+							break;
+						}
 					}
 				}
+			}
+			finally
+			{
+				objSR.Close();
 			}
 
 			return bSuccess;

@@ -46,6 +46,11 @@ namespace AutoTest.Tests
 			using (WorkFolder wf = new WorkFolder())
 			{
 				Form1 oAdmin = OpenAdmin();
+				// Question files are closed once the bank has read them, so they can be edited.
+				CQuestionBank oBank = new CQuestionBank();
+				oBank.FileName = "QuestionBank.xml";
+				Assert.True(oBank.CreateFromXML());
+				File.WriteAllText("Quest/q0206.xml", File.ReadAllText("Quest/q0206.xml"));
 				Assert.True(oAdmin.Visible);
 				Assert.Equal("12", Text(oAdmin, "txtNoOfQuests"));
 				Assert.Equal("12", Text(oAdmin, "txtNoOfFiles"));
