@@ -438,7 +438,7 @@ namespace AutoTest
 			bool bInternalLine = true;	/* Flag that the tag element data start and end on the same line   or not */
 
 			iFind = sLine.IndexOf(sEndTag);
-			if(iFind > 0)
+			if(iFind >= 0)
 			{
 				/* Element ends on this line, process it and extract the data. */
 				if(m_bContinueElement == true)
@@ -475,7 +475,7 @@ namespace AutoTest
 			string[] asTemp;
 
 			// Cases that use m_arrAnswerOptions need slots created by an earlier <pics_type>. The
-			// Help cases append with +=, so text from continued lines builds up.
+			// question, answer and Help cases append with +=, so text from continued lines builds up.
 			switch(iTagCode)
 			{
 				case 0:		/* "<quest_type>" */
@@ -512,31 +512,31 @@ namespace AutoTest
 					break;
 				case 7:		/*"<question>" */
 					m_arrAnswerOptions[0].OptionNumber = 0;
-					m_arrAnswerOptions[0].OptionText = sData;
+					m_arrAnswerOptions[0].OptionText += sData;
 					break;
 				case 8:		/*"<answer1>" */
 					m_arrAnswerOptions[1].OptionNumber = 1;
-					m_arrAnswerOptions[1].OptionText = sData;
+					m_arrAnswerOptions[1].OptionText += sData;
 					break;
 				case 9:		/*"<answer2>" */
 					m_arrAnswerOptions[2].OptionNumber = 2;
-					m_arrAnswerOptions[2].OptionText = sData;
+					m_arrAnswerOptions[2].OptionText += sData;
 					break;
 				case 10:		/*"<answer3>" */
 					m_arrAnswerOptions[3].OptionNumber = 3;
-					m_arrAnswerOptions[3].OptionText = sData;
+					m_arrAnswerOptions[3].OptionText += sData;
 					break;
 				case 11:		/*"<answer4>" */
 					m_arrAnswerOptions[4].OptionNumber = 4;
-					m_arrAnswerOptions[4].OptionText = sData;
+					m_arrAnswerOptions[4].OptionText += sData;
 					break;
 				case 12:		/*"<answer5>" */
 					m_arrAnswerOptions[5].OptionNumber = 5;
-					m_arrAnswerOptions[5].OptionText = sData;
+					m_arrAnswerOptions[5].OptionText += sData;
 					break;
 				case 13:		/*"<answer6>" */
 					m_arrAnswerOptions[6].OptionNumber = 6;
-					m_arrAnswerOptions[6].OptionText = sData;
+					m_arrAnswerOptions[6].OptionText += sData;
 					break;
 				case 14:		/*"<Help1>" */
 					// HelpItems is changed in place through the returned array.

@@ -45,6 +45,8 @@ namespace AutoTest.Tests
 		{
 			using (WorkFolder wf = new WorkFolder())
 			{
+				// 01-003's question runs over two lines, its end tag on a third.
+				File.WriteAllText("Quest/q0103.xml", File.ReadAllText("Quest/q0103.xml").Replace("do when", "do\nwhen").Replace("?</question>", "?\n</question>"));
 				Form1 oAdmin = OpenAdmin();
 				// Question files are closed once the bank has read them, so they can be edited.
 				CQuestionBank oBank = new CQuestionBank();
@@ -64,6 +66,7 @@ namespace AutoTest.Tests
 				Assert.True(oPreview.Visible);
 				Assert.Same(oAdmin.MdiParent, oPreview.MdiParent);
 				Assert.Equal("01-003", oPreview.Question.Id.Text);
+				Assert.Equal("What should you do\nwhen you see this mirror view behind you?\n", oPreview.Question.OptionsArray[0].OptionText);
 				Assert.NotNull(WorkFolder.Find<PictureBox>(oPreview, "picQuest").Image);
 
 				WorkFolder.Click(oAdmin, "btnGroups");
