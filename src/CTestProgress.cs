@@ -346,7 +346,7 @@ namespace AutoTest
 			// default value.
 			get{
 				// Format: 08-03-08 02:15
-				return m_dtTimeStamp.ToString("dd-MM-yy hh:mm");}
+				return m_dtTimeStamp.ToString("dd-MM-yy HH:mm");}
 		}
 		#endregion
 		#endregion
