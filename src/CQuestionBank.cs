@@ -235,7 +235,9 @@ namespace AutoTest
 					//Try for a section member
 					if(section.ParseXMLTag(sLine, ref iLineNumber))
 						continue;
-					else break;
+					MessageBox.Show("Tag not recognised: text = " + sLine + ": line no = " + iLineNumber.ToString());
+					bOK = false;
+					break;
 				}
 				else
 				{
@@ -320,7 +322,8 @@ namespace AutoTest
 		{
 			for(int i = 1; i < m_arrSections.GetLength(0); i++)
 			{
-				m_arrSections[i].DisplayMapInListBox(lb);
+				if(m_arrSections[i] != null)
+					m_arrSections[i].DisplayMapInListBox(lb);
 			}
 		}
 
@@ -337,6 +340,8 @@ namespace AutoTest
 			{
 				bool ok = true;
                 int section = rnd.Next(1, m_iMaxSections + 1);
+				if(m_arrSections[section] == null)
+					continue;
 				int question = rnd.Next(1, m_arrSections[section].TotalNoOfQuestions + 1);
 				CQuestionId id = new CQuestionId(section, question);
 
@@ -570,6 +575,8 @@ namespace AutoTest
             ListBox lbFiles,
             ListBox lbAudioVoids)
 		{
+			StreamWriter sw = null;
+			StreamWriter swVoids = null;
 			try
 			{
 				int[] fileCount= new int[arrAudioFileNames.Count];
@@ -585,8 +592,8 @@ namespace AutoTest
 				string sFileName = @"c:\ATorphans.csv";
 				string sVoidsFileName = @"c:\ATvoids.csv";
 
-				StreamWriter sw = File.CreateText(sFileName);
-				StreamWriter swVoids = File.CreateText(sVoidsFileName);
+				sw = File.CreateText(sFileName);
+				swVoids = File.CreateText(sVoidsFileName);
 				sw.WriteLine("ORPHANS");
 				swVoids.WriteLine("VOIDS" + ",QUEST FILE" + ",AUDIO FILE ROOT");
 
@@ -605,21 +612,24 @@ namespace AutoTest
 						sw.WriteLine(arrAudioFileNames[i]);
 					}
 				}
-
-				sw.Close();
-				swVoids.Close();
-
 			}
 			catch(Exception e)
 			{
 				MessageBox.Show(e.Message);
+			}
+			finally
+			{
+				if(sw != null)
+					sw.Close();
+				if(swVoids != null)
+					swVoids.Close();
 			}
 			
 		}
 
 		public void SupplySectionNameAndColour(CQuestionId id, Label lbl)
 		{
-			if(id.Section > m_arrSections.GetLength(0))
+			if(id.Section >= m_arrSections.GetLength(0))
 				return;
 
 			CSection sec = m_arrSections[id.Section];
@@ -787,7 +797,7 @@ namespace AutoTest
 		public bool Serialize()
 		{
 			bool bOK = true;
-			string sFileName = FileName.Replace("xml", "bin");
+			string sFileName = Path.ChangeExtension(FileName, "bin");
 			FileStream fs = new FileStream(sFileName, FileMode.Create);
 			BinaryFormatter bf = new BinaryFormatter();
 			try
@@ -810,7 +820,7 @@ namespace AutoTest
 		public static CQuestionBank Deserialize(string sFileName)
 		{
 			CQuestionBank bank = null;
-            sFileName = sFileName.Replace("xml", "bin");
+            sFileName = Path.ChangeExtension(sFileName, "bin");
 			FileStream fs = new FileStream(sFileName, FileMode.Open);
 			try
 			{
@@ -878,8 +888,7 @@ namespace AutoTest
 					//If this tag is not a section tag the count will not exceed upper bound
 					if(iCount <= arrTags.GetUpperBound(0))
 					{
-						this.ProcessTestMapTag(sLine, sTag.Insert(1, "/"), iCount);
-						bTagFound = true;
+						bTagFound = this.ProcessTestMapTag(sLine, sTag.Insert(1, "/"), iCount);
 					}
 				}
 			}
