@@ -334,9 +334,8 @@ namespace AutoTest
 			int index = 0;
 			//Questions drawn since the sample last changed: once every question has been drawn and
 			//none taken, no more can be had, and the test is made from the ids there are
-			bool[] arrDrawn = new bool[m_iTotalNoOfQuestions + 1];
-			int iDrawn = 0;
-			while(index < m_iTestSample && iDrawn < m_iTotalNoOfQuestions)
+			Hashtable htDrawn = new Hashtable();
+			while(index < m_iTestSample && htDrawn.Count < m_iTotalNoOfQuestions)
 			{
 				bool ok = true;
                 int section = rnd.Next(1, m_iMaxSections + 1);
@@ -344,15 +343,14 @@ namespace AutoTest
 					continue;
 				int question = rnd.Next(1, m_arrSections[section].TotalNoOfQuestions + 1);
 				CQuestionId id = new CQuestionId(section, question);
+				htDrawn[id.Text] = id;
 
                 CQuestion q = this.GetQuestion(id);
+				//A question that no map line filled is not there to be taken
+				if(q == null)
+					continue;
                 id.Group = q.QuestionGroup;
                 id.Ordinal = q.Id.Ordinal;
-				if(!arrDrawn[id.Ordinal])
-				{
-					arrDrawn[id.Ordinal] = true;
-					iDrawn++;
-				}
 
 				lnr.GetWeighting(id);
 
@@ -397,8 +395,7 @@ namespace AutoTest
 									if(id.Weighting < chk.Weighting)
 									{
 										ids[j] = id;
-										arrDrawn = new bool[m_iTotalNoOfQuestions + 1];
-										iDrawn = 0;
+										htDrawn.Clear();
 									}
 									ok = false;
 								}
@@ -453,8 +450,7 @@ namespace AutoTest
 				if(ok)
 				{
 					ids[index++] = id;
-					arrDrawn = new bool[m_iTotalNoOfQuestions + 1];
-					iDrawn = 0;
+					htDrawn.Clear();
 				}
 			}
 			Array.Resize(ref ids, index);
@@ -502,6 +498,8 @@ namespace AutoTest
 					{
 						foreach(CQuestion q in sec.QuestionArray)
 						{
+							if(q == null)
+								continue;
 							if( lnr.Licenced || ( ! lnr.Licenced && q.Practice))
 							{
 								//Check for NI-specific question
@@ -651,7 +649,7 @@ namespace AutoTest
 
 			foreach(CQuestion q in FullQuestionArray)
 			{
-				if(q.SearchForTextMatches(wordarr, bQuestion, bOptions, bHelp, bCase, bWholeWord))
+				if(q != null && q.SearchForTextMatches(wordarr, bQuestion, bOptions, bHelp, bCase, bWholeWord))
 				{
 					qidlist.Add(q.Id);
 				}

@@ -82,10 +82,16 @@ namespace AutoTest.Tests
 				Assert.Null(WorkFolder.Field<FormQuest>(oAdmin, "m_formQuest"));
 				Assert.Empty(wf.Messages);
 
-				// A question whose file is missing is reported and left out of the map.
+				// A question whose file is missing is reported and left out of the map, and the
+				// tests, study and search of that bank pass over it.
 				File.Delete("Quest/q0106.xml");
-				Assert.Equal(11, Items(OpenAdmin(), "lbFileName").Length);
+				oAdmin = OpenAdmin();
+				Assert.Equal(11, Items(oAdmin, "lbFileName").Length);
 				Assert.Contains("Question 1-6 missing", wf.Messages);
+				for (int i = 0; i < 10; i++)
+					CLearner.QB.GenerateTest(new CTest(), oAdmin.Learner);
+				Assert.Equal(9, CLearner.QB.GetSequence(oAdmin.Learner, false).QuestionIds.Length);
+				Assert.Equal(11, CLearner.QB.GetTextMatches("", true, false, false, false, false).QuestionIds.Length);
 			}
 		}
 
