@@ -220,7 +220,7 @@ namespace AutoTest
 		/// Stops at the first problem: if the first line lacks &lt;AutoTestQuestion&gt;, or a later
 		/// line fails ParseXMLTag, a message box is shown and false is returned. Lines containing
 		/// &lt;/AutoTestQuestion&gt; are passed over, but reading goes on. The voice-over name is
-		/// only stored.
+		/// only stored. The file is closed however the reading ends.
 		/// </summary>
 		public bool CreateFromXML(string sFileName, string sVoiceOverFileName)
 		{
@@ -236,40 +236,47 @@ namespace AutoTest
 			int iLineNo = 0;
 			bool bInside = false;
 
-			while ((sLine = objSR.ReadLine()) != null)
+			try
 			{
-				sLine = sLine.Trim();
-				if (bInside == false)
+				while ((sLine = objSR.ReadLine()) != null)
 				{
-					iFind = sLine.IndexOf("<AutoTestQuestion>");
-					if (iFind >= 0)
+					sLine = sLine.Trim();
+					if (bInside == false)
 					{
-						bInside = true;
-						iLineNo = 1;
-						continue;
+						iFind = sLine.IndexOf("<AutoTestQuestion>");
+						if (iFind >= 0)
+						{
+							bInside = true;
+							iLineNo = 1;
+							continue;
+						}
+						else
+						{
+							MessageBox.Show("<AutoTestQuestion> not detected");
+							bSuccess = false;
+							break;
+						}
 					}
-					else
-					{
-						MessageBox.Show("<AutoTestQuestion> not detected");
-						bSuccess = false;
-						break;
-					}
-				}
 
-				iLineNo++;
-				iFind = sLine.IndexOf("</AutoTestQuestion>");
-				if (iFind < 0)
-				{
-					// A blank line, or a line whose first tag is not in the list, makes
-					// ParseXMLTag return false unless an element is being continued, and this ends
-					// the load.
-					if (!ParseXMLTag(sLine))
+					iLineNo++;
+					iFind = sLine.IndexOf("</AutoTestQuestion>");
+					if (iFind < 0)
 					{
-						MessageBox.Show("Error in parsing XML: line no " + iLineNo.ToString());
-						bSuccess = false;
-						break;
+						// A blank line, or a line whose first tag is not in the list, makes
+						// ParseXMLTag return false unless an element is being continued, and this ends
+						// the load.
+						if (!ParseXMLTag(sLine))
+						{
+							MessageBox.Show("Error in parsing XML: line no " + iLineNo.ToString());
+							bSuccess = false;
+							break;
+						}
 					}
 				}
+			}
+			finally
+			{
+				objSR.Close();
 			}
 
 			return bSuccess;
@@ -431,7 +438,7 @@ namespace AutoTest
 			bool bInternalLine = true;	/* Flag that the tag element data start and end on the same line   or not */
 
 			iFind = sLine.IndexOf(sEndTag);
-			if(iFind > 0)
+			if(iFind >= 0)
 			{
 				/* Element ends on this line, process it and extract the data. */
 				if(m_bContinueElement == true)
@@ -468,7 +475,7 @@ namespace AutoTest
 			string[] asTemp;
 
 			// Cases that use m_arrAnswerOptions need slots created by an earlier <pics_type>. The
-			// Help cases append with +=, so text from continued lines builds up.
+			// question, answer and Help cases append with +=, so text from continued lines builds up.
 			switch(iTagCode)
 			{
 				case 0:		/* "<quest_type>" */
@@ -505,31 +512,31 @@ namespace AutoTest
 					break;
 				case 7:		/*"<question>" */
 					m_arrAnswerOptions[0].OptionNumber = 0;
-					m_arrAnswerOptions[0].OptionText = sData;
+					m_arrAnswerOptions[0].OptionText += sData;
 					break;
 				case 8:		/*"<answer1>" */
 					m_arrAnswerOptions[1].OptionNumber = 1;
-					m_arrAnswerOptions[1].OptionText = sData;
+					m_arrAnswerOptions[1].OptionText += sData;
 					break;
 				case 9:		/*"<answer2>" */
 					m_arrAnswerOptions[2].OptionNumber = 2;
-					m_arrAnswerOptions[2].OptionText = sData;
+					m_arrAnswerOptions[2].OptionText += sData;
 					break;
 				case 10:		/*"<answer3>" */
 					m_arrAnswerOptions[3].OptionNumber = 3;
-					m_arrAnswerOptions[3].OptionText = sData;
+					m_arrAnswerOptions[3].OptionText += sData;
 					break;
 				case 11:		/*"<answer4>" */
 					m_arrAnswerOptions[4].OptionNumber = 4;
-					m_arrAnswerOptions[4].OptionText = sData;
+					m_arrAnswerOptions[4].OptionText += sData;
 					break;
 				case 12:		/*"<answer5>" */
 					m_arrAnswerOptions[5].OptionNumber = 5;
-					m_arrAnswerOptions[5].OptionText = sData;
+					m_arrAnswerOptions[5].OptionText += sData;
 					break;
 				case 13:		/*"<answer6>" */
 					m_arrAnswerOptions[6].OptionNumber = 6;
-					m_arrAnswerOptions[6].OptionText = sData;
+					m_arrAnswerOptions[6].OptionText += sData;
 					break;
 				case 14:		/*"<Help1>" */
 					// HelpItems is changed in place through the returned array.

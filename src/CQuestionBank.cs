@@ -235,7 +235,9 @@ namespace AutoTest
 					//Try for a section member
 					if(section.ParseXMLTag(sLine, ref iLineNumber))
 						continue;
-					else break;
+					MessageBox.Show("Tag not recognised: text = " + sLine + ": line no = " + iLineNumber.ToString());
+					bOK = false;
+					break;
 				}
 				else
 				{
@@ -320,7 +322,8 @@ namespace AutoTest
 		{
 			for(int i = 1; i < m_arrSections.GetLength(0); i++)
 			{
-				m_arrSections[i].DisplayMapInListBox(lb);
+				if(m_arrSections[i] != null)
+					m_arrSections[i].DisplayMapInListBox(lb);
 			}
 		}
 
@@ -329,14 +332,23 @@ namespace AutoTest
 			CQuestionId[] ids = new CQuestionId[m_iTestSample];
 			Random rnd = new Random();
 			int index = 0;
-			while(index < m_iTestSample)
+			//Questions drawn since the sample last changed: once every question has been drawn and
+			//none taken, no more can be had, and the test is made from the ids there are
+			Hashtable htDrawn = new Hashtable();
+			while(index < m_iTestSample && htDrawn.Count < m_iTotalNoOfQuestions)
 			{
 				bool ok = true;
                 int section = rnd.Next(1, m_iMaxSections + 1);
+				if(m_arrSections[section] == null)
+					continue;
 				int question = rnd.Next(1, m_arrSections[section].TotalNoOfQuestions + 1);
 				CQuestionId id = new CQuestionId(section, question);
+				htDrawn[id.Text] = id;
 
                 CQuestion q = this.GetQuestion(id);
+				//A question that no map line filled is not there to be taken
+				if(q == null)
+					continue;
                 id.Group = q.QuestionGroup;
                 id.Ordinal = q.Id.Ordinal;
 
@@ -381,7 +393,10 @@ namespace AutoTest
 								if(chk.Group == id.Group)
 								{
 									if(id.Weighting < chk.Weighting)
+									{
 										ids[j] = id;
+										htDrawn.Clear();
+									}
 									ok = false;
 								}
 							}
@@ -433,8 +448,12 @@ namespace AutoTest
 				}
 
 				if(ok)
+				{
 					ids[index++] = id;
+					htDrawn.Clear();
+				}
 			}
+			Array.Resize(ref ids, index);
 
 			bool bLooping = true;
 
@@ -453,9 +472,9 @@ namespace AutoTest
 				}
 			}
 
-			test.QuestionIds = new CQuestionId[m_iNoOfTestQuestions];
+			test.QuestionIds = new CQuestionId[Math.Min(m_iNoOfTestQuestions, index)];
 			
-			Array.Copy(ids, test.QuestionIds, m_iNoOfTestQuestions);
+			Array.Copy(ids, test.QuestionIds, test.QuestionIds.Length);
             
 			try
 			{
@@ -479,6 +498,8 @@ namespace AutoTest
 					{
 						foreach(CQuestion q in sec.QuestionArray)
 						{
+							if(q == null)
+								continue;
 							if( lnr.Licenced || ( ! lnr.Licenced && q.Practice))
 							{
 								//Check for NI-specific question
@@ -552,6 +573,8 @@ namespace AutoTest
             ListBox lbFiles,
             ListBox lbAudioVoids)
 		{
+			StreamWriter sw = null;
+			StreamWriter swVoids = null;
 			try
 			{
 				int[] fileCount= new int[arrAudioFileNames.Count];
@@ -567,8 +590,8 @@ namespace AutoTest
 				string sFileName = @"c:\ATorphans.csv";
 				string sVoidsFileName = @"c:\ATvoids.csv";
 
-				StreamWriter sw = File.CreateText(sFileName);
-				StreamWriter swVoids = File.CreateText(sVoidsFileName);
+				sw = File.CreateText(sFileName);
+				swVoids = File.CreateText(sVoidsFileName);
 				sw.WriteLine("ORPHANS");
 				swVoids.WriteLine("VOIDS" + ",QUEST FILE" + ",AUDIO FILE ROOT");
 
@@ -587,21 +610,24 @@ namespace AutoTest
 						sw.WriteLine(arrAudioFileNames[i]);
 					}
 				}
-
-				sw.Close();
-				swVoids.Close();
-
 			}
 			catch(Exception e)
 			{
 				MessageBox.Show(e.Message);
+			}
+			finally
+			{
+				if(sw != null)
+					sw.Close();
+				if(swVoids != null)
+					swVoids.Close();
 			}
 			
 		}
 
 		public void SupplySectionNameAndColour(CQuestionId id, Label lbl)
 		{
-			if(id.Section > m_arrSections.GetLength(0))
+			if(id.Section >= m_arrSections.GetLength(0))
 				return;
 
 			CSection sec = m_arrSections[id.Section];
@@ -623,7 +649,7 @@ namespace AutoTest
 
 			foreach(CQuestion q in FullQuestionArray)
 			{
-				if(q.SearchForTextMatches(wordarr, bQuestion, bOptions, bHelp, bCase, bWholeWord))
+				if(q != null && q.SearchForTextMatches(wordarr, bQuestion, bOptions, bHelp, bCase, bWholeWord))
 				{
 					qidlist.Add(q.Id);
 				}
@@ -769,7 +795,7 @@ namespace AutoTest
 		public bool Serialize()
 		{
 			bool bOK = true;
-			string sFileName = FileName.Replace("xml", "bin");
+			string sFileName = Path.ChangeExtension(FileName, "bin");
 			FileStream fs = new FileStream(sFileName, FileMode.Create);
 			BinaryFormatter bf = new BinaryFormatter();
 			try
@@ -792,11 +818,12 @@ namespace AutoTest
 		public static CQuestionBank Deserialize(string sFileName)
 		{
 			CQuestionBank bank = null;
-            sFileName = sFileName.Replace("xml", "bin");
+            sFileName = Path.ChangeExtension(sFileName, "bin");
 			FileStream fs = new FileStream(sFileName, FileMode.Open);
 			try
 			{
 				BinaryFormatter bf = new BinaryFormatter();
+				bf.Binder = new CBankBinder();
                 bank = (CQuestionBank)bf.Deserialize(fs);
             }
 			catch(SerializationException e)
@@ -859,8 +886,7 @@ namespace AutoTest
 					//If this tag is not a section tag the count will not exceed upper bound
 					if(iCount <= arrTags.GetUpperBound(0))
 					{
-						this.ProcessTestMapTag(sLine, sTag.Insert(1, "/"), iCount);
-						bTagFound = true;
+						bTagFound = this.ProcessTestMapTag(sLine, sTag.Insert(1, "/"), iCount);
 					}
 				}
 			}
@@ -929,6 +955,22 @@ namespace AutoTest
 			}
 
 			return bOK;
+		}
+
+		/// <summary>Lets a question bank file name only the program's own types and the System.Drawing
+		/// structures they hold (a section's colour, an answer's rectangles), so that the formatter builds no
+		/// other type from a changed file</summary>
+		private class CBankBinder : SerializationBinder
+		{
+			public override Type BindToType(string sAssemblyName, string sTypeName)
+			{
+				Type type = typeof(CQuestionBank).Assembly.GetType(sTypeName);
+				if(type == null && (sTypeName == "System.Drawing.Color" || sTypeName == "System.Drawing.Rectangle"))
+					type = typeof(System.Drawing.Color).Assembly.GetType(sTypeName);
+				if(type == null)
+					throw new SerializationException(sTypeName + " is not a question bank type");
+				return type;
+			}
 		}
 
     }

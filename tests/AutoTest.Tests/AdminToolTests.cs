@@ -45,7 +45,14 @@ namespace AutoTest.Tests
 		{
 			using (WorkFolder wf = new WorkFolder())
 			{
+				// 01-003's question runs over two lines, its end tag on a third.
+				File.WriteAllText("Quest/q0103.xml", File.ReadAllText("Quest/q0103.xml").Replace("do when", "do\nwhen").Replace("?</question>", "?\n</question>"));
 				Form1 oAdmin = OpenAdmin();
+				// Question files are closed once the bank has read them, so they can be edited.
+				CQuestionBank oBank = new CQuestionBank();
+				oBank.FileName = "QuestionBank.xml";
+				Assert.True(oBank.CreateFromXML());
+				File.WriteAllText("Quest/q0206.xml", File.ReadAllText("Quest/q0206.xml"));
 				Assert.True(oAdmin.Visible);
 				Assert.Equal("12", Text(oAdmin, "txtNoOfQuests"));
 				Assert.Equal("12", Text(oAdmin, "txtNoOfFiles"));
@@ -59,6 +66,7 @@ namespace AutoTest.Tests
 				Assert.True(oPreview.Visible);
 				Assert.Same(oAdmin.MdiParent, oPreview.MdiParent);
 				Assert.Equal("01-003", oPreview.Question.Id.Text);
+				Assert.Equal("What should you do\nwhen you see this mirror view behind you?\n", oPreview.Question.OptionsArray[0].OptionText);
 				Assert.NotNull(WorkFolder.Find<PictureBox>(oPreview, "picQuest").Image);
 
 				WorkFolder.Click(oAdmin, "btnGroups");
@@ -73,6 +81,17 @@ namespace AutoTest.Tests
 				Assert.True(oPreview.IsDisposed);
 				Assert.Null(WorkFolder.Field<FormQuest>(oAdmin, "m_formQuest"));
 				Assert.Empty(wf.Messages);
+
+				// A question whose file is missing is reported and left out of the map, and the
+				// tests, study and search of that bank pass over it.
+				File.Delete("Quest/q0106.xml");
+				oAdmin = OpenAdmin();
+				Assert.Equal(11, Items(oAdmin, "lbFileName").Length);
+				Assert.Contains("Question 1-6 missing", wf.Messages);
+				for (int i = 0; i < 10; i++)
+					CLearner.QB.GenerateTest(new CTest(), oAdmin.Learner);
+				Assert.Equal(9, CLearner.QB.GetSequence(oAdmin.Learner, false).QuestionIds.Length);
+				Assert.Equal(11, CLearner.QB.GetTextMatches("", true, false, false, false, false).QuestionIds.Length);
 			}
 		}
 
