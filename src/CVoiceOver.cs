@@ -46,7 +46,7 @@ namespace AutoTest
 		[DllImport("winmm.dll")]
 		private static extern int sndPlaySoundA ( string lpszSoundName, int uFlags );
 		[DllImport("winmm.dll")]
-		static extern int PlaySound(byte[] pszSound, short hMod, long fdwSound);
+		static extern int PlaySound(byte[] pszSound, IntPtr hMod, int fdwSound);
 
 		#region properties
 		public string Language
@@ -227,7 +227,7 @@ namespace AutoTest
 				
 				// With bIgnoreErrors set, an exception from the native call becomes a 0 result;
 				// otherwise it is rethrown.
-				return PlaySound(audio,(short)0,(long)iFlags);
+				return PlaySound(audio,IntPtr.Zero,iFlags);
 			}
 			catch(Exception ex)
 			{

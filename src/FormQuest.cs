@@ -1365,7 +1365,7 @@ namespace AutoTest
 
 			try
 			{
-				return(PlaySound(audio, 0, iFlags));
+				return(PlaySound(audio, IntPtr.Zero, iFlags));
 			}
 			catch (Exception e)
 			{
@@ -1465,7 +1465,7 @@ namespace AutoTest
 
 		[DllImport("winmm.dll", EntryPoint="PlaySound")]
 			private static extern int PlaySound(
-			byte[] pszSound, short hMod, long fdwSound);
+			byte[] pszSound, IntPtr hMod, int fdwSound);
 
 		/// <summary>
 		/// The previous single answer is cleared before this option toggles, so a single-answer

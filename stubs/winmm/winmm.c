@@ -4,7 +4,7 @@
  * it writes one line to standard output, the file name for sndPlaySoundA, or the byte count and
  * sample rate of the WAV held in memory for PlaySound, and keeps that last sound as played.wav in
  * the working folder. The signatures match the P/Invoke declarations in CVoiceOver.cs and
- * FormQuest.cs: (string, int) and (byte[], short, long), passed in registers on x86-64.
+ * FormQuest.cs: (string, int) and (byte[], IntPtr, int), as the real winmm functions take them.
  */
 #include <stdio.h>
 #include <stdint.h>
@@ -42,7 +42,7 @@ int sndPlaySoundA(const char *lpszSoundName, int uFlags)
 }
 
 /* The WAV is "RIFF", its length less 8, "WAVE", then chunks; "fmt " holds the sample rate. */
-int PlaySound(const unsigned char *pszSound, short hMod, int64_t fdwSound)
+int PlaySound(const unsigned char *pszSound, void *hMod, uint32_t fdwSound)
 {
 	uint32_t uLength = le32(pszSound + 4) + 8;
 	uint32_t uRate = 0;
