@@ -24,9 +24,12 @@ namespace AutoTest
 		{
 		}
 
-		/// <summary> Deserialization constructor</summary>
+		/// <summary> Deserialization constructor; Remote is read back when the table was saved with it</summary>
 		public CVoiceOver(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context): base (info, context)
 		{
+			foreach (System.Runtime.Serialization.SerializationEntry entry in info)
+				if (entry.Name == "Remote")
+					m_bRemote = (bool) entry.Value;
 		}
 		#endregion
 	
@@ -68,6 +71,13 @@ namespace AutoTest
 		#endregion
 
 		#region methods
+		/// <summary> Hashtable saves only its entries, so Remote is saved beside them</summary>
+		public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			info.AddValue("Remote", m_bRemote);
+		}
+
 		/// <summary> Serializes this object to disk</summary>
 		public bool Serialize()
 		{
@@ -160,7 +170,7 @@ namespace AutoTest
 				string sRemoteDir = "VoiceOver";
 			
 				// This test passes onto the overloaded function directly
-				if (Admin || (Remote && File.Exists (sFilename)))
+				if (Admin || (Remote && File.Exists (sRemoteDir + "/" + sFilename)))
 					PlaySound(sRemoteDir + "/" + sFilename,true,true,true,false,false);
 				else if (!Remote)
 				{

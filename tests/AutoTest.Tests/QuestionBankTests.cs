@@ -261,6 +261,14 @@ namespace AutoTest.Tests
 				WorkFolder.Invoke(oQuest, "label1_Click", null, EventArgs.Empty);
 				Assert.False(File.Exists("played.wav"));
 
+				// A remote table keeps Remote through its file and plays the loose file in the folder.
+				oLearner.VoiceOver.Remote = true;
+				Assert.True(oLearner.VoiceOver.Serialize());
+				CVoiceOver oRemote = CVoiceOver.Deserialize("en");
+				Assert.True(oRemote.Remote);
+				oRemote.PlayAudio("xx0101-en.wav");
+				Assert.Equal(File.ReadAllBytes("VoiceOver/xx0101-en.wav"), File.ReadAllBytes("played.wav"));
+
 				// The admin plays the loose file by name.
 				using (FormMain oAdmin = WorkFolder.StartMain(WorkFolder.NewLearner("admin", "B A C H")))
 				{
