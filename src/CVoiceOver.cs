@@ -128,9 +128,10 @@ namespace AutoTest
 				if (Directory.Exists(sRemoteFolderName))
 				{												
 					string sSerialized = "VoiceOver/aa00002.bin";
-					FileStream fsLoad = new FileStream(sSerialized,FileMode.Open);
+					FileStream fsLoad = null;
 					try
 					{
+						fsLoad = new FileStream(sSerialized,FileMode.Open);
 						BinaryFormatter bf = new BinaryFormatter();
 				
 						// Reset the file pointer to the head

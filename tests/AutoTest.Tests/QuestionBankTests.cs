@@ -285,6 +285,11 @@ namespace AutoTest.Tests
 					Assert.False(Directory.Exists("VoiceOver"));
 				}
 				Assert.Empty(wf.Messages);
+
+				// A folder without its table: no voice-over, and the reason is shown.
+				Directory.CreateDirectory("VoiceOver");
+				Assert.Null(CVoiceOver.Deserialize("en"));
+				Assert.StartsWith("Error: ", Assert.Single(wf.Messages));
 			});
 		}
 	}
