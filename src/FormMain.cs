@@ -658,7 +658,7 @@ namespace AutoTest
                 //
                 if (!e.Cancel)
                 {
-                    FileStream fs = new FileStream(m_oLearner.FileName, FileMode.Create );
+                    MemoryStream ms = new MemoryStream();
                     BinaryFormatter bf = new BinaryFormatter();
                     try
                     {
@@ -678,7 +678,12 @@ namespace AutoTest
                         {
                             m_oLearner.TestProgress.RemoveQuestionEventDelegates();
                         }
-                        bf.Serialize(fs, m_oLearner);
+                        bf.Serialize(ms, m_oLearner);
+                        //
+                        // Written only once serialized, so a failure
+                        // leaves the learner's earlier file whole:
+                        //
+                        File.WriteAllBytes(m_oLearner.FileName, ms.ToArray());
                     }
                     catch (SerializationException ex)
                     {
@@ -686,7 +691,7 @@ namespace AutoTest
                     }
                     finally
                     {
-                        fs.Close();
+                        ms.Close();
                     }
                 }
             }

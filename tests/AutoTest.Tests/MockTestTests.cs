@@ -310,6 +310,14 @@ namespace AutoTest.Tests
 				Assert.Contains("You answered 6 questions wrongly during this session. Would you like to go over them again?", wf.Messages);
 				using (FileStream fs = File.OpenRead("fay.lnr"))
 					Assert.Single(((CLearner)new BinaryFormatter().Deserialize(fs)).History);
+
+				// A save that fails (a listener no formatter can write) leaves that file whole.
+				oMain = WorkFolder.StartMain(oLearner);
+				oLearner.History[0].m_dgQuestionEvent += delegate { oMain.Text = ""; };
+				oMain.Close();
+				Assert.StartsWith("Could not save user data.", wf.Messages[wf.Messages.Count - 1]);
+				using (FileStream fs = File.OpenRead("fay.lnr"))
+					Assert.Single(((CLearner)new BinaryFormatter().Deserialize(fs)).History);
 			}
 		}
 	}
