@@ -1058,7 +1058,13 @@ namespace AutoTest
 					panelOp5.Hide();
 					panelOp6.Hide();
 					// PicsType gives how many picture answers to draw, starting at option 1; for a
-					// value of 1 or less no answer pictures are drawn.
+					// value of 1 or less no answer pictures are drawn. The frames are hidden first,
+					// so those of a previous question with more pictures go, and each drawn
+					// picture shows its own.
+					pnlPicBack1.Hide();
+					pnlPicBack2.Hide();
+					pnlPicBack3.Hide();
+					pnlPicBack4.Hide();
 					if (m_oQuestion.PicsType > 1)
 					{
 						for (int i=0; i< m_oQuestion.PicsType; i++)

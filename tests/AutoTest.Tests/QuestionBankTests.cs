@@ -241,6 +241,17 @@ namespace AutoTest.Tests
 				GoTo(oMain, "Road signs", 3);
 				Assert.Null(WorkFolder.Find<PictureBox>(oQuest, "picQuest").Image);
 				Assert.Empty(wf.Messages);
+
+				// 02-003 made a three-picture question: after 02-001 its fourth frame is hidden.
+				File.WriteAllText("Quest/q0203.xml", File.ReadAllText("Quest/q0201.xml").Replace("<pics_type>4", "<pics_type>3").Replace("<pic5>signd.bmp</pic5>\r\n", ""));
+				using (FormMain oAdmin = WorkFolder.StartMain(WorkFolder.NewLearner("admin", "B A C H")))
+				{
+					GoTo(oAdmin, "Road signs", 1);
+					GoTo(oAdmin, "Road signs", 3);
+					FormQuest oAdminQuest = WorkFolder.Field<FormQuest>(oAdmin, "m_formQuest");
+					Assert.True(WorkFolder.Find<Panel>(oAdminQuest, "pnlPicBack3").Visible);
+					Assert.False(WorkFolder.Find<Panel>(oAdminQuest, "pnlPicBack4").Visible);
+				}
 			});
 		}
 
