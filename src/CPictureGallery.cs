@@ -56,9 +56,10 @@ namespace AutoTest
       //deserializes the object
       CPictureGallery oGallery = null;
       string sFullPath = "pics/aardvark.bin";
-      FileStream inFileStream = new FileStream(sFullPath, FileMode.Open);
+      FileStream inFileStream = null;
       try
       {
+        inFileStream = new FileStream(sFullPath, FileMode.Open);
         BinaryFormatter bFormatter = new BinaryFormatter();
         inFileStream.Position = 0;
         oGallery = (CPictureGallery)bFormatter.Deserialize(inFileStream);
@@ -96,7 +97,10 @@ namespace AutoTest
           mstr.Position = 0;
           if (mstr.CanRead)
           {
+            Image imOld = picBox.Image;
             picBox.Image = new Bitmap(mstr);
+            if (imOld != null)
+              imOld.Dispose();
           }
 
         }
@@ -116,7 +120,10 @@ namespace AutoTest
             mstr.Position = 0;
             if (mstr.CanRead)
             {
+              Image imOld = picBox.Image;
               picBox.Image = new Bitmap(mstr);
+              if (imOld != null)
+                imOld.Dispose();
             }
           }
         }

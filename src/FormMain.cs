@@ -897,6 +897,7 @@ namespace AutoTest
                 }
                 else
                 {
+                    m_formDSAClips.Dispose();
                     m_formDSAClips = null;
                 }
             }

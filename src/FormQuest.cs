@@ -766,10 +766,13 @@ namespace AutoTest
 		{
 			try
 			{
+				System.Drawing.Image imOld = btnFlag.Image;
 				if (bState)
 					btnFlag.Image = System.Drawing.Image.FromFile("Images/flagredb.bmp");
 				else
 					btnFlag.Image = System.Drawing.Image.FromFile("Images/flagupbi.bmp");
+				if (imOld != null)
+					imOld.Dispose();
 			}
 			catch (Exception e)
 			{
