@@ -24,9 +24,12 @@ namespace AutoTest
 		{
 		}
 
-		/// <summary> Deserialization constructor</summary>
+		/// <summary> Deserialization constructor; Remote is read back when the table was saved with it</summary>
 		public CVoiceOver(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context): base (info, context)
 		{
+			foreach (System.Runtime.Serialization.SerializationEntry entry in info)
+				if (entry.Name == "Remote")
+					m_bRemote = (bool) entry.Value;
 		}
 		#endregion
 	
@@ -46,7 +49,7 @@ namespace AutoTest
 		[DllImport("winmm.dll")]
 		private static extern int sndPlaySoundA ( string lpszSoundName, int uFlags );
 		[DllImport("winmm.dll")]
-		static extern int PlaySound(byte[] pszSound, short hMod, long fdwSound);
+		static extern int PlaySound(byte[] pszSound, IntPtr hMod, int fdwSound);
 
 		#region properties
 		public string Language
@@ -68,6 +71,13 @@ namespace AutoTest
 		#endregion
 
 		#region methods
+		/// <summary> Hashtable saves only its entries, so Remote is saved beside them</summary>
+		public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			info.AddValue("Remote", m_bRemote);
+		}
+
 		/// <summary> Serializes this object to disk</summary>
 		public bool Serialize()
 		{
@@ -118,9 +128,10 @@ namespace AutoTest
 				if (Directory.Exists(sRemoteFolderName))
 				{												
 					string sSerialized = "VoiceOver/aa00002.bin";
-					FileStream fsLoad = new FileStream(sSerialized,FileMode.Open);
+					FileStream fsLoad = null;
 					try
 					{
+						fsLoad = new FileStream(sSerialized,FileMode.Open);
 						BinaryFormatter bf = new BinaryFormatter();
 				
 						// Reset the file pointer to the head
@@ -160,7 +171,7 @@ namespace AutoTest
 				string sRemoteDir = "VoiceOver";
 			
 				// This test passes onto the overloaded function directly
-				if (Admin || (Remote && File.Exists (sFilename)))
+				if (Admin || (Remote && File.Exists (sRemoteDir + "/" + sFilename)))
 					PlaySound(sRemoteDir + "/" + sFilename,true,true,true,false,false);
 				else if (!Remote)
 				{
@@ -227,7 +238,7 @@ namespace AutoTest
 				
 				// With bIgnoreErrors set, an exception from the native call becomes a 0 result;
 				// otherwise it is rethrown.
-				return PlaySound(audio,(short)0,(long)iFlags);
+				return PlaySound(audio,IntPtr.Zero,iFlags);
 			}
 			catch(Exception ex)
 			{

@@ -766,10 +766,13 @@ namespace AutoTest
 		{
 			try
 			{
+				System.Drawing.Image imOld = btnFlag.Image;
 				if (bState)
 					btnFlag.Image = System.Drawing.Image.FromFile("Images/flagredb.bmp");
 				else
 					btnFlag.Image = System.Drawing.Image.FromFile("Images/flagupbi.bmp");
+				if (imOld != null)
+					imOld.Dispose();
 			}
 			catch (Exception e)
 			{
@@ -1058,7 +1061,13 @@ namespace AutoTest
 					panelOp5.Hide();
 					panelOp6.Hide();
 					// PicsType gives how many picture answers to draw, starting at option 1; for a
-					// value of 1 or less no answer pictures are drawn.
+					// value of 1 or less no answer pictures are drawn. The frames are hidden first,
+					// so those of a previous question with more pictures go, and each drawn
+					// picture shows its own.
+					pnlPicBack1.Hide();
+					pnlPicBack2.Hide();
+					pnlPicBack3.Hide();
+					pnlPicBack4.Hide();
 					if (m_oQuestion.PicsType > 1)
 					{
 						for (int i=0; i< m_oQuestion.PicsType; i++)
@@ -1365,7 +1374,7 @@ namespace AutoTest
 
 			try
 			{
-				return(PlaySound(audio, 0, iFlags));
+				return(PlaySound(audio, IntPtr.Zero, iFlags));
 			}
 			catch (Exception e)
 			{
@@ -1465,7 +1474,7 @@ namespace AutoTest
 
 		[DllImport("winmm.dll", EntryPoint="PlaySound")]
 			private static extern int PlaySound(
-			byte[] pszSound, short hMod, long fdwSound);
+			byte[] pszSound, IntPtr hMod, int fdwSound);
 
 		/// <summary>
 		/// The previous single answer is cleared before this option toggles, so a single-answer

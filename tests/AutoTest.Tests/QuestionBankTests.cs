@@ -250,6 +250,17 @@ namespace AutoTest.Tests
 				GoTo(oMain, "Road signs", 3);
 				Assert.Null(WorkFolder.Find<PictureBox>(oQuest, "picQuest").Image);
 				Assert.Empty(wf.Messages);
+
+				// 02-003 made a three-picture question: after 02-001 its fourth frame is hidden.
+				File.WriteAllText("Quest/q0203.xml", File.ReadAllText("Quest/q0201.xml").Replace("<pics_type>4", "<pics_type>3").Replace("<pic5>signd.bmp</pic5>\r\n", ""));
+				using (FormMain oAdmin = WorkFolder.StartMain(WorkFolder.NewLearner("admin", "B A C H")))
+				{
+					GoTo(oAdmin, "Road signs", 1);
+					GoTo(oAdmin, "Road signs", 3);
+					FormQuest oAdminQuest = WorkFolder.Field<FormQuest>(oAdmin, "m_formQuest");
+					Assert.True(WorkFolder.Find<Panel>(oAdminQuest, "pnlPicBack3").Visible);
+					Assert.False(WorkFolder.Find<Panel>(oAdminQuest, "pnlPicBack4").Visible);
+				}
 			});
 		}
 
@@ -270,6 +281,14 @@ namespace AutoTest.Tests
 				WorkFolder.Invoke(oQuest, "label1_Click", null, EventArgs.Empty);
 				Assert.False(File.Exists("played.wav"));
 
+				// A remote table keeps Remote through its file and plays the loose file in the folder.
+				oLearner.VoiceOver.Remote = true;
+				Assert.True(oLearner.VoiceOver.Serialize());
+				CVoiceOver oRemote = CVoiceOver.Deserialize("en");
+				Assert.True(oRemote.Remote);
+				oRemote.PlayAudio("xx0101-en.wav");
+				Assert.Equal(File.ReadAllBytes("VoiceOver/xx0101-en.wav"), File.ReadAllBytes("played.wav"));
+
 				// The admin plays the loose file by name.
 				using (FormMain oAdmin = WorkFolder.StartMain(WorkFolder.NewLearner("admin", "B A C H")))
 				{
@@ -286,6 +305,11 @@ namespace AutoTest.Tests
 					Assert.False(Directory.Exists("VoiceOver"));
 				}
 				Assert.Empty(wf.Messages);
+
+				// A folder without its table: no voice-over, and the reason is shown.
+				Directory.CreateDirectory("VoiceOver");
+				Assert.Null(CVoiceOver.Deserialize("en"));
+				Assert.StartsWith("Error: ", Assert.Single(wf.Messages));
 			});
 		}
 	}
