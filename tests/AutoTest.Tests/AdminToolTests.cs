@@ -83,7 +83,8 @@ namespace AutoTest.Tests
 				Assert.Empty(wf.Messages);
 
 				// A question whose file is missing is reported and left out of the map, and the
-				// tests, study and search of that bank pass over it.
+				// tests, study and search of that bank, and the admin's groups and word search,
+				// pass over it.
 				File.Delete("Quest/q0106.xml");
 				oAdmin = OpenAdmin();
 				Assert.Equal(11, Items(oAdmin, "lbFileName").Length);
@@ -92,6 +93,10 @@ namespace AutoTest.Tests
 					CLearner.QB.GenerateTest(new CTest(), oAdmin.Learner);
 				Assert.Equal(9, CLearner.QB.GetSequence(oAdmin.Learner, false).QuestionIds.Length);
 				Assert.Equal(11, CLearner.QB.GetTextMatches("", true, false, false, false, false).QuestionIds.Length);
+				WorkFolder.Click(oAdmin, "btnGroups");
+				Assert.Equal(11, Items(oAdmin, "lbUsedGroups").Length);
+				WorkFolder.Click(oAdmin, "btnSearch");
+				Assert.Equal(11, Items(oAdmin, "lbMatches").Length);
 			}
 		}
 
