@@ -57,10 +57,13 @@ namespace AutoTest
 				{
 					if (m_arrSections[s] != null)
 					{
-						m_arrSections[s].QuestionArray.CopyTo(fullarray, i);
-						i += m_arrSections[s].TotalNoOfQuestions;
+						//A slot that no map line filled holds no question and is left out
+						foreach (CQuestion q in m_arrSections[s].QuestionArray)
+							if (q != null)
+								fullarray[i++] = q;
 					}
 				}
+				Array.Resize(ref fullarray, i);
 				return fullarray;
 			}
 		}
@@ -235,9 +238,6 @@ namespace AutoTest
 					//Try for a section member
 					if(section.ParseXMLTag(sLine, ref iLineNumber))
 						continue;
-					MessageBox.Show("Tag not recognised: text = " + sLine + ": line no = " + iLineNumber.ToString());
-					bOK = false;
-					break;
 				}
 				else
 				{
@@ -248,12 +248,11 @@ namespace AutoTest
 					//Try for a section containing tag
 					if(ParseXMLTag(sLine, ref iLineNumber))
 						continue;
-
-					MessageBox.Show("Tag not recognised: text = " + sLine + ": line no = " + iLineNumber.ToString());
-					bOK = false;
-					break;
 				}
 
+				MessageBox.Show("Tag not recognised: text = " + sLine + ": line no = " + iLineNumber.ToString());
+				bOK = false;
+				break;
 			}
 
 			//We need to add the question ordinals to the questions
@@ -649,7 +648,7 @@ namespace AutoTest
 
 			foreach(CQuestion q in FullQuestionArray)
 			{
-				if(q != null && q.SearchForTextMatches(wordarr, bQuestion, bOptions, bHelp, bCase, bWholeWord))
+				if(q.SearchForTextMatches(wordarr, bQuestion, bOptions, bHelp, bCase, bWholeWord))
 				{
 					qidlist.Add(q.Id);
 				}

@@ -703,9 +703,6 @@ namespace AutoTest {
 			// fill the hashtable for groups
 			CQuestion[] questList = CLearner.QB.FullQuestionArray;
 			foreach ( CQuestion question in questList ) {
-				// A slot that no map line filled holds no question.
-				if ( question == null )
-					continue;
 				int grp = question.QuestionGroup;
 				// The "d3" format pads with zeros, for example group 7 becomes "007", so the
 				// sorted list box orders groups numerically up to 999.
@@ -766,7 +763,7 @@ namespace AutoTest {
 			items.Clear();
 			CQuestion[] questList = CLearner.QB.FullQuestionArray;
 			foreach ( CQuestion question in questList ) {
-				if ( question != null && question.SearchForTextMatches ( keyWords, chbQuestion.Checked, 
+				if ( question.SearchForTextMatches ( keyWords, chbQuestion.Checked, 
 					chbOptions.Checked, chbHelp.Checked, chbCase.Checked, chbWhole.Checked  ) )
 				{
 					items.Add(question.Id.Text + "  " + question.QuestionGroup.ToString("d3"));
