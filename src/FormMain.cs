@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 //
-// (1) Added this to use File class:
+// Added this to use File class:
 //
 using System.IO;
 using System.Xml.Serialization;
@@ -42,21 +42,21 @@ namespace AutoTest
         private Welcome m_formWelcome;
         private formDSAClips m_formDSAClips;
         //
-        // (4) Added this declaration to refer to
+        // Added this declaration to refer to
         // the CLearner object:
         //
         private CLearner m_oLearner;
         //
-        // (8c) Added this declaration to hold the
+        // Added this declaration to hold the
         // Question Bank:
         //
         private CQuestionBank m_oQuestionBank;
         //
-        // (1) Added this declaration to store an image.
+        // Added this declaration to store an image.
         //
         private System.Drawing.Image m_im;		
         //
-        // (2) Added this constructor to display
+        // Added this constructor to display
         // the entry page:
         //
         public FormMain()
@@ -71,7 +71,7 @@ namespace AutoTest
             m_formEntry.Show();
         }	
         //
-        // (3) Added the following code to clean up any resources being used.
+        // Added the following code to clean up any resources being used.
         //
         protected override void Dispose( bool disposing )
         {
@@ -91,27 +91,27 @@ namespace AutoTest
         static void Main() 
         {
             //
-            // (6) Added this to set the current visual style.
+            // Added this to set the current visual style.
             //
             System.Windows.Forms.Application.EnableVisualStyles();
             //
-            // (7) Added this to handle mouse clicks
+            // Added this to handle mouse clicks
             // properly.
             //
             System.Windows.Forms.Application.DoEvents();			
             //
-            // (8) Add this to run our code.
+            // Add this to run our code.
             //
             System.Windows.Forms.Application.Run( new FormMain() );
         }		
         #region Windows Form Designer generated code
         //
-        // (9) Since this is a GUI program (it's operation
+        // Since this is a GUI program (it's operation
         // relies on user responses), methods in the designer
         // generated code are called when the program runs.
         //
         //
-        // (10) Start by initializing the form component:
+        // Start by initializing the form component:
         //
         private void InitializeComponent()
         {
@@ -286,7 +286,7 @@ namespace AutoTest
         }
         #endregion
         //
-        // (11) This method hides the current child window, if it exists:
+        // This method hides the current child window, if it exists:
         //
         private void HideCurrentChild()
         {
@@ -295,7 +295,7 @@ namespace AutoTest
                 this.ActiveMdiChild.Hide();
             }
         }
-        // (12) This method creates all the child windows:
+        // This method creates all the child windows:
         //
         private void CreateChildForms()
         {
@@ -335,7 +335,7 @@ namespace AutoTest
             m_formFailTest.m_evReviewErrors += new ReviewErrorsEventHandler(ReviewErrorsRequested);
         }
         //
-        // (13) Event handlers for events raised from child forms:
+        // Event handlers for events raised from child forms:
         //
         private void StartTestRequested(object sender, EventArgs e)
         {
@@ -432,15 +432,15 @@ namespace AutoTest
         private void OnLogon(object sender, AutoTestEventArgs e)
         {
             //
-            // (14) This method controls logon, and calls everything
+            // This method controls logon, and calls everything
             // else going forward:
             //
             //
-            // (15) This local variable is used as a
+            // This local variable is used as a
             // flag to control initialisation according to which
             // user has logged on.
             //
-            bool bHazard = true;
+            bool bProceed = true;
             Cursor.Current = Cursors.WaitCursor;
             try
             {
@@ -467,11 +467,11 @@ namespace AutoTest
                     //
                     // ...Otherwise e.Learner should be good:
                     //
-                    // (16) Copy it here:
+                    // Copy it here:
                     //
                     m_oLearner = e.Learner;
                     //
-                    // (17) Logon form is no longer needed:
+                    // Logon form is no longer needed:
                     //
                     if (m_formLogon != null)
                     {
@@ -479,7 +479,7 @@ namespace AutoTest
                         m_formLogon = null;
                     }
                     //
-                    // (18) Entry form is no longer needed:
+                    // Entry form is no longer needed:
                     //
                     if (m_formEntry != null)
                     {
@@ -487,20 +487,20 @@ namespace AutoTest
                         m_formEntry = null;
                     }
                     //
-                    // (19) Handle initialisation
+                    // Handle initialisation
                     // depending on which user has logged on...
                     //
-                    if (bHazard)
+                    if (bProceed)
                     {
                         //
                         // Initialise the question bank:
                         //
                         //
-                        // (8d) Because all operations are performed
+                        // Because all operations are performed
                         // on m_oQuestionBank, we first store a reference
                         // to it in CLearner's static:
                         //
-                        bHazard = false;
+                        bProceed = false;
                         if (m_oLearner.Password == "B A C H")
                         {
                             m_oQuestionBank = new CQuestionBank();
@@ -515,7 +515,7 @@ namespace AutoTest
                                 m_oLearner.PictureGallery = new CPictureGallery();
                                 m_oLearner.PictureGallery.Admin = true;
                                 panel1.Show();
-                                bHazard = true;
+                                bProceed = true;
                             }
                         }
                         else // non-Admin logon
@@ -529,35 +529,35 @@ namespace AutoTest
                             if (m_oQuestionBank != null)
                             {
                                 //
-                                // (21) This line changed so that the reference of
+                                // This line changed so that the reference of
                                 // the question bank is set to the deserialised
                                 // object, rather than creating a new one:
                                 //
                                 CLearner.QB = m_oQuestionBank;
-                                bHazard = true;
+                                bProceed = true;
                                 //
-                                // (22a) Deserialize voiceover
+                                // Deserialize voiceover
                                 //
                                 m_oLearner.VoiceOver = CVoiceOver.Deserialize(m_oLearner.VoiceOverLanguage);
                                 //
-                                // (22b) Deserialize picture gallery
+                                // Deserialize picture gallery
                                 //
-                                if (bHazard)
+                                if (bProceed)
                                 {
                                     m_oLearner.PictureGallery = CPictureGallery.Deserialize();
                                     if (m_oLearner.PictureGallery == null)
                                     {
                                         MessageBox.Show("Cannot deserialize picture gallery");
-                                        bHazard = false;
+                                        bProceed = false;
                                     }
                                 }
                             }
 
                         }
-                        if (bHazard)
+                        if (bProceed)
                         {
                             //
-                            // (22) We are clear to proceed to
+                            // We are clear to proceed to
                             // the main user interface so bring
                             // up the welcome screen:
                             //
@@ -592,8 +592,8 @@ namespace AutoTest
                             //
                             m_oLearner.GenerateTheQuestionsInErrorArray();
                         }
-                    } // <End> if (bHazard)
-                    if (bHazard == false)
+                    } // <End> if (bProceed)
+                    if (bProceed == false)
                     {
                         m_oLearner = null;
                         this.Close();
@@ -616,12 +616,11 @@ namespace AutoTest
         }
         private void FormMain_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            Size size = ClientSize;
             e.Cancel = false;
             if (m_oLearner != null)
             {
                 //
-                // (24) Make sure event handlers are
+                // Make sure event handlers are
                 // not serialized:
                 //
                 if (m_oLearner.CurrentProgress != null)
@@ -663,7 +662,7 @@ namespace AutoTest
                     try
                     {
                         //
-                        // (25) Chop off event delegates to avoid getting
+                        // Chop off event delegates to avoid getting
                         // into trouble with BinaryFormat:
                         //
                         if (m_oLearner.CurrentProgress != null)
