@@ -1,5 +1,5 @@
 /*
- * Issue 6: the admin tool (Form1), opened from the Information button by the "B A C H" learner,
+ * The admin tool (Form1), opened from the Information button by the "B A C H" learner,
  * driven through its own buttons and list double-clicks on the sample working folder.
  */
 namespace AutoTest.Tests

@@ -1,5 +1,5 @@
 /*
- * Hazard perception (issue #5): the toolbar button, the clips in data/Video played through
+ * Hazard perception: the toolbar button, the clips in data/Video played through
  * formDSAClips and the player stand-in, the flag strip, the admin clip setup dialog and the
  * help pages, and the decision table rules the clip tables rest on.
  */

@@ -1,5 +1,5 @@
 /*
- * Issue #4: the question bank screen (sections, study in order and at random, resume, search, go
+ * The question bank screen (sections, study in order and at random, resume, search, go
  * to a question) and, on the question screen it opens, the practice buttons, pictures and
  * voice-over through the stand-in sound device. Each test logs a new learner on through FormMain
  * and clicks the toolbar's Question bank button as a user would.
