@@ -227,9 +227,9 @@ namespace AutoTest
                 string[] sFields = sLine.Split(',');
                 //[EventValue], [EVENT], [Category], [NON-CLIENT], [PURE], [ADMIN], [ACTION], [ActionValue], [Clear]
                 oDTRow = new CDTRow(sFields[0], (Event)Enum.Parse(typeof(Event), sFields[1]),
-                  (uint)Convert.ToUInt32(sFields[2]),
+                  Convert.ToUInt32(sFields[2]),
                   sFields[3], sFields[4], sFields[5], (Action)Enum.Parse(typeof(Action), sFields[6]),
-                  (uint)Convert.ToUInt32(sFields[7]), Convert.ToBoolean(sFields[8]));
+                  Convert.ToUInt32(sFields[7]), Convert.ToBoolean(sFields[8]));
                 oHPClip.m_DT.AddRow(sFields[0],oDTRow);
               }
             }

@@ -96,7 +96,7 @@ namespace AutoTest
     {
       get
       {
-        return (CTestProgress)m_arrHistory[m_arrHistory.GetUpperBound(0)];
+        return m_arrHistory[m_arrHistory.GetUpperBound(0)];
       }
     }
     public CTestProgress[] History
@@ -234,7 +234,7 @@ namespace AutoTest
 
       CTestProgress[] arrTemp = new CTestProgress[m_arrHistory.GetLength(0) + 1];
       m_arrHistory.CopyTo(arrTemp, 0);
-      arrTemp[arrTemp.GetUpperBound(0)] = (CTestProgress)m_oCurrentProgress;
+      arrTemp[arrTemp.GetUpperBound(0)] = m_oCurrentProgress;
       m_oCurrentProgress = null;
       m_oTestProgress = null;
       m_arrHistory = new CTestProgress[arrTemp.GetLength(0)];
@@ -286,7 +286,7 @@ namespace AutoTest
         int iPlace = m_alQuestionsInError.BinarySearch(id);
         if (iPlace < 0)
         {
-          CQuestionResult idNew = new CQuestionResult((CQuestionId)id);
+          CQuestionResult idNew = new CQuestionResult(id);
           m_alQuestionsInError.Insert(~iPlace, idNew);
         }
       }
@@ -294,7 +294,7 @@ namespace AutoTest
     public int NoOfQuestionsInError()
     {
       int iCount = 0;
-      if ((object)m_alQuestionsInError != null)
+      if (m_alQuestionsInError != null)
         iCount = m_alQuestionsInError.Count;
       return iCount;
     }

@@ -38,7 +38,7 @@ namespace AutoTest
       try
       {
         BinaryFormatter bFormatter = new BinaryFormatter();
-        bFormatter.Serialize(outFileStream, (System.Object)this);
+        bFormatter.Serialize(outFileStream, this);
       }
       catch (System.Runtime.Serialization.SerializationException ex)
       {

@@ -542,7 +542,7 @@ namespace AutoTest
 
 			// Copy all contents of the array		
 			for (int iPosn=0;iPosn<iCount;iPosn++)
-				oAns.m_oResults[iPosn] = new CQuestionResult((CQuestionId)m_oResults[iPosn]);
+				oAns.m_oResults[iPosn] = new CQuestionResult(m_oResults[iPosn]);
 
 			return oAns;
 		}
@@ -587,7 +587,7 @@ namespace AutoTest
 				{
 					if (!oResult.Correct)
 					{
-						oAns.m_oResults[iCount++] = new CQuestionResult((CQuestionId)oResult);
+						oAns.m_oResults[iCount++] = new CQuestionResult(oResult);
 					}
 				}
 

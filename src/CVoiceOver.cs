@@ -187,7 +187,7 @@ namespace AutoTest
 						fs = new FileStream(sRemoteDir,FileMode.Open,FileAccess.Read);
 						
 						// Set required position of file and read portion constructing appropriate granular structure to audio file
-						fs.Position= (long) oAudio.Index;
+						fs.Position= oAudio.Index;
 						BinaryReader br = new BinaryReader(fs);
 						byte[] arrAudio = br.ReadBytes((int) oAudio.Length);
 						PlaySound(arrAudio,true,true,true,false,false);

@@ -721,7 +721,7 @@ namespace AutoTest
 		private void axWindowsMediaPlayer2_PlayStateChange(object sender, AxWMPLib._WMPOCXEvents_PlayStateChangeEvent e)
 		{
 			if (m_CurrentClip!=null)
-				m_CurrentClip.StateChange((int)e.newState);
+				m_CurrentClip.StateChange(e.newState);
 		}
 	}
 }
