@@ -241,10 +241,8 @@ namespace AutoTest
       }
 
       public CDTRow GetRowFromKey(string sKey) {
-        CDTRow dTRow = null;
         // The SortedList indexer yields null for a missing label instead of throwing.
-        dTRow = (CDTRow)m_Table[sKey];
-        return dTRow;
+        return (CDTRow)m_Table[sKey];
       }
     #endregion // IntentGUIDE
 

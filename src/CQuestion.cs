@@ -232,7 +232,6 @@ namespace AutoTest
 			StreamReader objSR = File.OpenText(sFileName);
 			string sLine;
 			int iFind;				/* Position of '<' character.   */
-			int iFind2 = 0;				/* Position of '>' character.   */
 			int iLineNo = 0;
 			bool bInside = false;
 
@@ -372,8 +371,6 @@ namespace AutoTest
 			// Tag codes are the actual positions in arrTags, counted from 0 at <quest_type>, so
 			// <omit_for_NI> is 6, <question> is 7 and <section> is 24, matching the cases in
 			// ProcessQuestTag; adding or moving an entry changes every later code.
-			string[] arrTags2;
-			arrTags2 = arrTags;
 			bool bParsedOk = false;
 			string sTemp;
 
@@ -381,7 +378,7 @@ namespace AutoTest
 			{
 				// For a continued element the end tag is built from the list's spelling, so its
 				// closing tag must match that case, e.g. </Help1>.
-				sTemp = arrTags2[m_iContinuedTagCode];
+				sTemp = arrTags[m_iContinuedTagCode];
 				sEndTag = sTemp.Insert(1, "/");
 				ProcessQuestTag(sLine, sEndTag, m_iContinuedTagCode);
 				bParsedOk = true;
@@ -407,7 +404,7 @@ namespace AutoTest
 							// The comparison ignores case, but the end tag below is built from the
 							// tag as written, so the closing tag must be spelled like the opening
 							// one.
-							if(String.Compare(arrTags2[x], sTemp, true) == 0)
+							if(String.Compare(arrTags[x], sTemp, true) == 0)
 							{
 								break;
 							}
@@ -471,8 +468,6 @@ namespace AutoTest
 				m_iContinuedTagCode = iTagCode;
 				bInternalLine = false;
 			}
-
-			string[] asTemp;
 
 			// Cases that use m_arrAnswerOptions need slots created by an earlier <pics_type>. The
 			// question, answer and Help cases append with +=, so text from continued lines builds up.
@@ -540,16 +535,13 @@ namespace AutoTest
 					break;
 				case 14:		/*"<Help1>" */
 					// HelpItems is changed in place through the returned array.
-					asTemp = m_oHelp.HelpItems;
-					asTemp[0] += sData;
+					m_oHelp.HelpItems[0] += sData;
 					break;
 				case 15:		/*"<Help2>" */
-					asTemp = m_oHelp.HelpItems;
-					asTemp[1] += sData;
+					m_oHelp.HelpItems[1] += sData;
 					break;
 				case 16:		/*"<Help3>" */
-					asTemp = m_oHelp.HelpItems;
-					asTemp[2] += sData;
+					m_oHelp.HelpItems[2] += sData;
 					break;
 				case 17:		/*"<HelpPic>" */
 					m_oHelp.PictureFileName = sData;

@@ -768,8 +768,7 @@ namespace AutoTest
 			}
 			catch(Exception e)
 			{
-				string s = e.Message;
-				MessageBox.Show(s);
+				MessageBox.Show(e.Message);
 			}
 			return q;
 		}
@@ -784,8 +783,7 @@ namespace AutoTest
 			}
 			catch(Exception e)
 			{
-				string s = e.Message;
-				MessageBox.Show("Cannot get section limit because: " + s);
+				MessageBox.Show("Cannot get section limit because: " + e.Message);
 			}
             
 			return i;

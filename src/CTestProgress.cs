@@ -231,8 +231,7 @@ namespace AutoTest
 			{
 				// Built from the zero-based index, so index 4 of 10 results reads "Question 5 of
 				// 10"; the total counts every result, even when a filter hides some.
-				string sAns	= "Question " + (m_iIndex+1) + " of " + m_oResults.GetLength(0);
-				return sAns;
+				return "Question " + (m_iIndex+1) + " of " + m_oResults.GetLength(0);
 			}
 		}
 		#endregion

@@ -505,7 +505,7 @@ namespace AutoTest
 				string sFilename="Video\\MPSetup.exe";
 				if (System.IO.File.Exists(sFilename))
 				{
-					System.Diagnostics.Process proc=System.Diagnostics.Process.Start(sFilename);
+					System.Diagnostics.Process.Start(sFilename);
 				}
 				else
 					System.Windows.Forms.MessageBox.Show("The setup file for Windows Media 9 Series cannot be found. Try downloading from http://www.microsoft.com/windows/windowsmedia/player/9series/default.aspx");
