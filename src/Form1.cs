@@ -17,7 +17,7 @@ namespace AutoTest {
 	public class Form1 : System.Windows.Forms.Form {
 		private System.Windows.Forms.TextBox txtNoOfQuests;
 		private System.Windows.Forms.Label label1;
-		private System.Windows.Forms.Button btnConvertImages;
+		private System.Windows.Forms.Button btnAudioFileNames;
 		private System.Windows.Forms.Button btnGroups;
 		private System.Windows.Forms.GroupBox groupBox2;
 		private System.Windows.Forms.ListBox lbUsedGroups;
@@ -64,7 +64,7 @@ namespace AutoTest {
 		private System.Windows.Forms.ListBox lbFileName;
 		private System.Windows.Forms.GroupBox groupBox1;
 		private System.Windows.Forms.Button btnCheckAudio;
-		private System.Windows.Forms.Button btnConvertAudio;
+		private System.Windows.Forms.Button btnPackageAudio;
 		private System.Windows.Forms.Button btnPackageImages;
 		private System.Windows.Forms.Button btnVideo;
 		private System.Windows.Forms.ToolTip toolTip1;
@@ -89,7 +89,7 @@ namespace AutoTest {
 			this.components = new System.ComponentModel.Container();
 			this.txtNoOfQuests = new System.Windows.Forms.TextBox();
 			this.label1 = new System.Windows.Forms.Label();
-			this.btnConvertImages = new System.Windows.Forms.Button();
+			this.btnAudioFileNames = new System.Windows.Forms.Button();
 			this.btnGroups = new System.Windows.Forms.Button();
 			this.groupBox2 = new System.Windows.Forms.GroupBox();
 			this.chbHelp = new System.Windows.Forms.CheckBox();
@@ -117,7 +117,7 @@ namespace AutoTest {
 			this.lbFileName = new System.Windows.Forms.ListBox();
 			this.groupBox1 = new System.Windows.Forms.GroupBox();
 			this.btnCheckAudio = new System.Windows.Forms.Button();
-			this.btnConvertAudio = new System.Windows.Forms.Button();
+			this.btnPackageAudio = new System.Windows.Forms.Button();
 			this.btnPackageImages = new System.Windows.Forms.Button();
 			this.btnVideo = new System.Windows.Forms.Button();
 			this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
@@ -142,14 +142,14 @@ namespace AutoTest {
 			this.label1.Text = "No of questions";
 			this.label1.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
-			// btnConvertImages
+			// btnAudioFileNames
 			// 
-			this.btnConvertImages.Location = new System.Drawing.Point(160, 8);
-			this.btnConvertImages.Name = "btnConvertImages";
-			this.btnConvertImages.Size = new System.Drawing.Size(96, 23);
-			this.btnConvertImages.TabIndex = 8;
-			this.btnConvertImages.Text = "Audio Filenames";
-			this.btnConvertImages.Click += new System.EventHandler(this.btnConvertImages_Click);
+			this.btnAudioFileNames.Location = new System.Drawing.Point(160, 8);
+			this.btnAudioFileNames.Name = "btnAudioFileNames";
+			this.btnAudioFileNames.Size = new System.Drawing.Size(96, 23);
+			this.btnAudioFileNames.TabIndex = 8;
+			this.btnAudioFileNames.Text = "Audio Filenames";
+			this.btnAudioFileNames.Click += new System.EventHandler(this.btnAudioFileNames_Click);
 			// 
 			// btnGroups
 			// 
@@ -391,14 +391,14 @@ namespace AutoTest {
 			this.btnCheckAudio.Text = "Check audio";
 			this.btnCheckAudio.Click += new System.EventHandler(this.btnCheckAudio_Click);
 			// 
-			// btnConvertAudio
+			// btnPackageAudio
 			// 
-			this.btnConvertAudio.Location = new System.Drawing.Point(288, 40);
-			this.btnConvertAudio.Name = "btnConvertAudio";
-			this.btnConvertAudio.Size = new System.Drawing.Size(96, 24);
-			this.btnConvertAudio.TabIndex = 19;
-			this.btnConvertAudio.Text = "Package audio";
-			this.btnConvertAudio.Click += new System.EventHandler(this.btnConvertAudio_Click);
+			this.btnPackageAudio.Location = new System.Drawing.Point(288, 40);
+			this.btnPackageAudio.Name = "btnPackageAudio";
+			this.btnPackageAudio.Size = new System.Drawing.Size(96, 24);
+			this.btnPackageAudio.TabIndex = 19;
+			this.btnPackageAudio.Text = "Package audio";
+			this.btnPackageAudio.Click += new System.EventHandler(this.btnPackageAudio_Click);
 			// 
 			// btnPackageImages
 			// 
@@ -426,7 +426,7 @@ namespace AutoTest {
 			this.ControlBox = false;
 			this.Controls.Add(this.btnVideo);
 			this.Controls.Add(this.btnPackageImages);
-			this.Controls.Add(this.btnConvertAudio);
+			this.Controls.Add(this.btnPackageAudio);
 			this.Controls.Add(this.btnCheckAudio);
 			this.Controls.Add(this.btnShowOrphans);
 			this.Controls.Add(this.txtNoOfPics);
@@ -437,7 +437,7 @@ namespace AutoTest {
 			this.Controls.Add(this.label7);
 			this.Controls.Add(this.lbOrphanFiles);
 			this.Controls.Add(this.btnGroups);
-			this.Controls.Add(this.btnConvertImages);
+			this.Controls.Add(this.btnAudioFileNames);
 			this.Controls.Add(this.label1);
 			this.Controls.Add(this.groupBox1);
 			this.Controls.Add(this.groupBox2);
@@ -607,29 +607,29 @@ namespace AutoTest {
 		/// followed by one list item per line.
 		/// </summary>
 		private void WriteListsToFiles(ListBox lbOrphans, ListBox lbVoids) {
-			StreamWriter sr1 = null;
-			StreamWriter sr2 = null;
+			StreamWriter swOrphans = null;
+			StreamWriter swVoids = null;
 			try {
 				ListBox.ObjectCollection orphans = lbOrphans.Items;
 				ListBox.ObjectCollection voids = lbVoids.Items;
 				string pathOrphans = @"c:\AutoTest\Orphans.csv";
 				string pathVoids = @"c:\AutoTest\Voids.csv";
 
-				sr1 = File.CreateText(pathOrphans);
-				sr2 = File.CreateText(pathVoids);
-				sr1.WriteLine("ORPHANS");
-				sr2.WriteLine("VOIDS");
+				swOrphans = File.CreateText(pathOrphans);
+				swVoids = File.CreateText(pathVoids);
+				swOrphans.WriteLine("ORPHANS");
+				swVoids.WriteLine("VOIDS");
 				for (int i=0;i<orphans.Count;i++)
-					sr1.WriteLine(orphans[i]);
+					swOrphans.WriteLine(orphans[i]);
 				for (int i=0;i<voids.Count;i++)
-					sr2.WriteLine(voids[i]);
+					swVoids.WriteLine(voids[i]);
 			}
 			catch (Exception ex) {
 				MessageBox.Show(ex.Message);
 			}
 			finally {
-				if (sr1 != null) sr1.Close();
-				if (sr2 != null) sr2.Close();
+				if (swOrphans != null) swOrphans.Close();
+				if (swVoids != null) swVoids.Close();
 			}
 		}
 
@@ -655,7 +655,7 @@ namespace AutoTest {
 		/// "Audio/ab123401-en.wav". "ab1234_Q.wav" becomes "Audio/ab1234-en.wav". If the target
 		/// name already exists, the file is left unchanged.
 		/// </summary>
-		private void btnConvertImages_Click(object sender, System.EventArgs e) {
+		private void btnAudioFileNames_Click(object sender, System.EventArgs e) {
 			Cursor.Current = Cursors.WaitCursor;
 			if ( Directory.Exists("Audio") )
 			{
@@ -831,11 +831,11 @@ namespace AutoTest {
 		/// file at offset 1000. The index is then serialized with the learner's voice-over
 		/// language.
 		/// </summary>
-		private void btnConvertAudio_Click(object sender, System.EventArgs e) {
+		private void btnPackageAudio_Click(object sender, System.EventArgs e) {
 			// Creates a binary file with the audio units, "aa00001.bin"
 			FileStream fWrite = null;
 			int noOfFiles = 0;
-			const string VOICEANDPICS="VoiceOver";
+			const string VOICEOVER="VoiceOver";
 			CVoiceOver VO = m_lnr.VoiceOver;
 			try
 			{
@@ -843,8 +843,8 @@ namespace AutoTest {
 				// The listing is taken before the output is created, and the exact ".wav" test
 				// below also excludes ".bin", so the output is never packed into itself. Names
 				// with other letter case, such as ".WAV", are skipped.
-				string[] filePaths = Directory.GetFiles(VOICEANDPICS);
-				fWrite = File.Create(VOICEANDPICS + "/aa00001.bin");
+				string[] filePaths = Directory.GetFiles(VOICEOVER);
+				fWrite = File.Create(VOICEOVER + "/aa00001.bin");
 				VO.Clear();
 				foreach ( string wavPath in filePaths )	{
 					if ( Path.GetExtension(wavPath)  != ".wav" ) 
@@ -886,7 +886,7 @@ namespace AutoTest {
 
 		/// <summary>
 		/// Packs every file in the pics folder except its own ".bin" output, in the same offset and
-		/// length way as btnConvertAudio_Click. Here the index key is the lowercase relative path,
+		/// length way as btnPackageAudio_Click. Here the index key is the lowercase relative path,
 		/// for example "pics/x.bmp", not the bare name.
 		/// </summary>
 		private void btnPackageImages_Click(object sender, System.EventArgs e) {
@@ -945,8 +945,8 @@ namespace AutoTest {
 
 		private void Form1_Load(object sender, System.EventArgs e) {
 			toolTip1.Active = true;
-			toolTip1.SetToolTip(this.btnConvertAudio,"Packages the voice over files into a pair of aggregate files");
-			toolTip1.SetToolTip(this.btnConvertImages,"Converts voice-over file names from DSA to Velsanex");
+			toolTip1.SetToolTip(this.btnPackageAudio,"Packages the voice over files into a pair of aggregate files");
+			toolTip1.SetToolTip(this.btnAudioFileNames,"Converts voice-over file names from DSA to Velsanex");
 		}
 	}
 }

@@ -173,7 +173,7 @@ namespace AutoTest.Tests
 				// the ninth and tenth letters make the new name, so this one clashes with _A01.
 				File.Copy("Audio/ab1234_A01.wav", "Audio/ab1234_X01.wav");
 				Form1 oAdmin = OpenAdmin();
-				WorkFolder.Click(oAdmin, "btnConvertImages");
+				WorkFolder.Click(oAdmin, "btnAudioFileNames");
 				Assert.Equal(4, Directory.GetFiles("Audio").Length);
 				foreach (string sName in new string[] { "ab1234-en.wav", "ab123401-en.wav", "ab123402-en.wav" })
 					Assert.True(File.Exists("Audio/" + sName), sName);
@@ -190,7 +190,7 @@ namespace AutoTest.Tests
 				// The packs of data/ are already in the folders, and a second click repacks.
 				for (int i = 0; i < 2; i++)
 				{
-					WorkFolder.Click(oAdmin, "btnConvertAudio");
+					WorkFolder.Click(oAdmin, "btnPackageAudio");
 					WorkFolder.Click(oAdmin, "btnPackageImages");
 				}
 				Assert.Empty(wf.Messages);
