@@ -159,8 +159,8 @@ namespace AutoTest
 				for (int iOption = 0; iOption <= oQuestion.QuestionType; iOption++)
 				{
 					// Option 0 is the question itself, with no letter: "-a" is option 1 and so on.
-					string sAngle = iOption == 0 ? "" : "-" + (char)('a' + iOption - 1);
-					string sName = oQuestion.VoiceOverFileName + sAngle + sLanguage;
+					string sSuffix = iOption == 0 ? "" : "-" + (char)('a' + iOption - 1);
+					string sName = oQuestion.VoiceOverFileName + sSuffix + sLanguage;
 					if (!CountUsage(arrAudioFileNames, arrFileCount, sName))
 					{
 						lbVoids.Add(sName);

@@ -29,7 +29,7 @@ namespace AutoTest
 		private System.Windows.Forms.Panel panelOp4;
 		private System.Windows.Forms.Panel panelOp5;
 		private System.Windows.Forms.Panel panelOp6;
-		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.Label lblQuestion;
 		private System.Windows.Forms.Label lblOp1;
 		private System.Windows.Forms.Label lblOp2;
 		private System.Windows.Forms.Label lblOp3;
@@ -150,7 +150,7 @@ namespace AutoTest
 			this.picOp2 = new System.Windows.Forms.PictureBox();
 			this.picQuest = new System.Windows.Forms.PictureBox();
 			this.lblOp1 = new System.Windows.Forms.Label();
-			this.label1 = new System.Windows.Forms.Label();
+			this.lblQuestion = new System.Windows.Forms.Label();
 			this.panelOp1 = new System.Windows.Forms.Panel();
 			this.panelOp2 = new System.Windows.Forms.Panel();
 			this.panelOp3 = new System.Windows.Forms.Panel();
@@ -231,7 +231,7 @@ namespace AutoTest
 			this.panelBack.Controls.Add(this.pnlPicBack2);
 			this.panelBack.Controls.Add(this.picQuest);
 			this.panelBack.Controls.Add(this.lblOp1);
-			this.panelBack.Controls.Add(this.label1);
+			this.panelBack.Controls.Add(this.lblQuestion);
 			this.panelBack.Controls.Add(this.panelOp1);
 			this.panelBack.Controls.Add(this.panelOp2);
 			this.panelBack.Controls.Add(this.panelOp3);
@@ -401,18 +401,18 @@ namespace AutoTest
 			this.lblOp1.MouseEnter += new System.EventHandler(this.lblOp1_MouseEnter);
 			this.lblOp1.MouseLeave += new System.EventHandler(this.lblOp1_MouseLeave);
 			// 
-			// label1
+			// lblQuestion
 			// 
-			this.label1.Cursor = System.Windows.Forms.Cursors.Default;
-			this.label1.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-			this.label1.Location = new System.Drawing.Point(32, 24);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(328, 96);
-			this.label1.TabIndex = 1;
-			this.label1.Text = "lblQuestion";
-			this.label1.Click += new System.EventHandler(this.label1_Click);
-			this.label1.MouseEnter += new System.EventHandler(this.label1_MouseEnter);
-			this.label1.MouseLeave += new System.EventHandler(this.label1_MouseLeave);
+			this.lblQuestion.Cursor = System.Windows.Forms.Cursors.Default;
+			this.lblQuestion.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.lblQuestion.Location = new System.Drawing.Point(32, 24);
+			this.lblQuestion.Name = "lblQuestion";
+			this.lblQuestion.Size = new System.Drawing.Size(328, 96);
+			this.lblQuestion.TabIndex = 1;
+			this.lblQuestion.Text = "lblQuestion";
+			this.lblQuestion.Click += new System.EventHandler(this.lblQuestion_Click);
+			this.lblQuestion.MouseEnter += new System.EventHandler(this.lblQuestion_MouseEnter);
+			this.lblQuestion.MouseLeave += new System.EventHandler(this.lblQuestion_MouseLeave);
 			// 
 			// panelOp1
 			// 
@@ -987,10 +987,10 @@ namespace AutoTest
 			set 
 			{
 				m_oQuestion = value;
-				// Entry 0 of the options is the question, so its text goes to label1 and its
+				// Entry 0 of the options is the question, so its text goes to lblQuestion and its
 				// picture, if any, to picQuest.
 				m_arrAnswerOptions = m_oQuestion.OptionsArray;
-				label1.Text = m_arrAnswerOptions[0].OptionText;
+				lblQuestion.Text = m_arrAnswerOptions[0].OptionText;
 				int iQuestionType = m_oQuestion.QuestionType;
 				if (m_arrAnswerOptions[0].FlagPicture)
 					PaintPicture(0);
@@ -1295,36 +1295,36 @@ namespace AutoTest
 			{
 				if (m_oLearner.VoiceOver != null)
 				{
-					string angle = "";
+					string sSuffix = "";
 					if (iOption >= 0)
 					{
 						switch (iOption)
 						{
 							case 1:
-								angle = "-a";
+								sSuffix = "-a";
 								break;
 							case 2:
-								angle = "-b";
+								sSuffix = "-b";
 								break;
 							case 3:
-								angle = "-c";
+								sSuffix = "-c";
 								break;
 							case 4:
-								angle = "-d";
+								sSuffix = "-d";
 								break;
 							case 5:
-								angle = "-e";
+								sSuffix = "-e";
 								break;
 							case 6:
-								angle = "-f";
+								sSuffix = "-f";
 								break;
 						}
 						// Substring(0, 2) needs VoiceOverLanguage to hold at least two characters.
-						angle = angle + "-" + m_oLearner.VoiceOverLanguage.Substring(0, 2) + ".wav";
+						sSuffix = sSuffix + "-" + m_oLearner.VoiceOverLanguage.Substring(0, 2) + ".wav";
 
 					//	Play the sound file
 						string sFileName;
-						sFileName = m_oQuestion.VoiceOverFileName + angle;
+						sFileName = m_oQuestion.VoiceOverFileName + sSuffix;
 						m_oLearner.VoiceOver.PlayAudio(sFileName);
 					}
 				}
@@ -1846,7 +1846,7 @@ namespace AutoTest
 			toolTip1.SetToolTip(panelOp4, "Click to choose this answer: click again to cancel");
 			toolTip1.SetToolTip(panelOp5, "Click to choose this answer: click again to cancel");
 			toolTip1.SetToolTip(panelOp6, "Click to choose this answer: click again to cancel");
-			toolTip1.SetToolTip(label1, "Click to hear voice-over if available and optioned");
+			toolTip1.SetToolTip(lblQuestion, "Click to hear voice-over if available and optioned");
 			toolTip1.SetToolTip(lblOp1, "Click to hear voice-over if available and optioned");
 			toolTip1.SetToolTip(lblOp2, "Click to hear voice-over if available and optioned");
 			toolTip1.SetToolTip(lblOp3, "Click to hear voice-over if available and optioned");
@@ -1920,22 +1920,22 @@ namespace AutoTest
 		/// voice-over is switched on; MouseLeave restores the default cursor under the same
 		/// condition.
 		/// </summary>
-		private void label1_MouseEnter(object sender, System.EventArgs e)
+		private void lblQuestion_MouseEnter(object sender, System.EventArgs e)
 		{
 			if (m_oLearner.Options.VoiceOver)
-				label1.Cursor = new Cursor("Images/ear.cur");
+				lblQuestion.Cursor = new Cursor("Images/ear.cur");
 		}
 
-		private void label1_MouseLeave(object sender, System.EventArgs e)
+		private void lblQuestion_MouseLeave(object sender, System.EventArgs e)
 		{
 			if (m_oLearner.Options.VoiceOver)
-				label1.Cursor = Cursors.Default;
+				lblQuestion.Cursor = Cursors.Default;
 		}
 
 		/// <summary>
 		/// Option 0 reads the question itself aloud, with no letter suffix in the file name.
 		/// </summary>
-		private void label1_Click(object sender, System.EventArgs e)
+		private void lblQuestion_Click(object sender, System.EventArgs e)
 		{
 			DoVoiceOver(0);
 		}

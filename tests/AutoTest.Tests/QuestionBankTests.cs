@@ -271,14 +271,14 @@ namespace AutoTest.Tests
 			{
 				GoTo(oMain, "Alertness", 2);
 				// Slices of the archive VoiceOver/aa00001.bin, as the loose files hold them.
-				WorkFolder.Invoke(oQuest, "label1_Click", null, EventArgs.Empty);
+				WorkFolder.Invoke(oQuest, "lblQuestion_Click", null, EventArgs.Empty);
 				Assert.Equal(File.ReadAllBytes("VoiceOver/xx0102-en.wav"), File.ReadAllBytes("played.wav"));
 				WorkFolder.Invoke(oQuest, "lblOp3_Click", null, EventArgs.Empty);
 				Assert.Equal(File.ReadAllBytes("VoiceOver/xx0102-c-en.wav"), File.ReadAllBytes("played.wav"));
 
 				File.Delete("played.wav");
 				oLearner.Options.VoiceOver = false;
-				WorkFolder.Invoke(oQuest, "label1_Click", null, EventArgs.Empty);
+				WorkFolder.Invoke(oQuest, "lblQuestion_Click", null, EventArgs.Empty);
 				Assert.False(File.Exists("played.wav"));
 
 				// A remote table keeps Remote through its file and plays the loose file in the folder.
