@@ -11,7 +11,7 @@ namespace AutoTest {
     public class AutoTestEventArgs : EventArgs {
         private CLearner m_oLearner;
         private int m_iQuestionIndex;
-        private int m_iHistoryIndex;		// index into CAttemptHistory m_HistoryStore to be current, or else -1 for latest, or -2 for no setting
+        private int m_iHistoryIndex;		// index into CLearner.History to be current, or else -1 for latest, or -2 for no setting
         private bool m_bBeforeStart;		// the brain should set exactly one of these
         private bool m_bAtStart;
         private bool m_bAtEnd;

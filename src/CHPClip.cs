@@ -209,14 +209,14 @@ namespace AutoTest
         string sFullPath = "Video/" + sFileName + ".csv";
         if (File.Exists(sFullPath))
         {
-          using (StreamReader outFile = new StreamReader(sFullPath))
+          using (StreamReader inFile = new StreamReader(sFullPath))
           {
             oHPClip = new CHPClip();
             oHPClip.m_DT = new CDecisionTable();
             string sLine;
             bool bFirstRow = true;//skip header row
 
-            while ((sLine = outFile.ReadLine()) != null)
+            while ((sLine = inFile.ReadLine()) != null)
             {
               if (bFirstRow)
               {
@@ -225,7 +225,7 @@ namespace AutoTest
               else
               {
                 string[] sFields = sLine.Split(',');
-                //[EventValue], [EVENT], [Category], [NON-CLIENT], [PURE], [ADMIN], [ACTION], [ActionValue], [Clear]
+                //[Label], [Event], [EventValue], [NextTrue], [NextFalse], [PopLabel], [Action], [ActionValue], [EndStop]
                 oDTRow = new CDTRow(sFields[0], (Event)Enum.Parse(typeof(Event), sFields[1]),
                   Convert.ToUInt32(sFields[2]),
                   sFields[3], sFields[4], sFields[5], (Action)Enum.Parse(typeof(Action), sFields[6]),

@@ -302,7 +302,7 @@ namespace AutoTest
     {
       m_alQuestionsInError = new ArrayList();
     }
-    public void RetrieveProgressFromNoOfQuestionsInError()
+    public void RetrieveProgressFromQuestionsInError()
     {
       CTestProgress oCurrentProgress = new CTestProgress();
 

@@ -107,7 +107,7 @@ namespace AutoTest
 			/// <summary> Loads the serialised voiceover and sets the language tag given</summary>
 			public static CVoiceOver Deserialize(string sLanguage)
 			{
-				CVoiceOver bAns = null;
+				CVoiceOver oVoiceOver = null;
 
 				// Determine whether to remove remote VOICEOVER directory
 				DateTime dtRelease = new DateTime(2006,11,6);
@@ -138,27 +138,27 @@ namespace AutoTest
 						fsLoad.Position = 0;
 
 						// Call to deserialize the data from a file
-						bAns = (CVoiceOver) bf.Deserialize (fsLoad);
+						oVoiceOver = (CVoiceOver) bf.Deserialize (fsLoad);
 						// Language is applied after loading, so the stored value is replaced by
 						// the argument.
-						bAns.Language = sLanguage;
+						oVoiceOver.Language = sLanguage;
 					}
 					catch (System.Runtime.Serialization.SerializationException e)
 					{
 						MessageBox.Show("VoiceOver failed to deserialize. Reason: " + e.Message);
-						bAns = null;
+						oVoiceOver = null;
 					}
 					catch (Exception e)
 					{
 						MessageBox.Show("Error: " + e.Message) ;
-						bAns = null;
+						oVoiceOver = null;
 					}
 					finally
 					{
 						if (fsLoad != null) fsLoad.Close();
 					}
 				}
-				return bAns;
+				return oVoiceOver;
 			}
 
 			/// <summary> Play according to the user instruction the content of a file or a content retrieved from an 

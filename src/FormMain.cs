@@ -646,7 +646,7 @@ namespace AutoTest
                     {
                         e.Cancel = true;
                         HideCurrentChild();
-                        m_oLearner.RetrieveProgressFromNoOfQuestionsInError();
+                        m_oLearner.RetrieveProgressFromQuestionsInError();
                         m_formQuest.Learner = m_oLearner;
                         m_formQuest.Show();
                     }
