@@ -1356,11 +1356,11 @@ namespace AutoTest
 			bool		bLoop,
 			bool		bNoStop)
 		{
-			const int flag_async		= 0x0001;
-			const int flag_memory		= 0x0004;
-			const int flag_noDefault	= 0x0002;
-			const int flag_loop			= 0x0008;
-			const int flag_noStop		= 0x0010;
+			const int flag_async		= (int)SoundFlags.SND_ASYNC;
+			const int flag_memory		= (int)SoundFlags.SND_MEMORY;
+			const int flag_noDefault	= (int)SoundFlags.SND_NODEFAULT;
+			const int flag_loop			= (int)SoundFlags.SND_LOOP;
+			const int flag_noStop		= (int)SoundFlags.SND_NOSTOP;
 
 			int iFlags = flag_memory;
 			if (!bSynchronous)
@@ -1412,10 +1412,10 @@ namespace AutoTest
 			bool		bLoop,
 			bool		bNoStop)
 		{
-			const int flag_async		= 0x0001;
-			const int flag_noDefault	= 0x0002;
-			const int flag_loop			= 0x0008;
-			const int flag_noStop		= 0x0010;
+			const int flag_async		= (int)SoundFlags.SND_ASYNC;
+			const int flag_noDefault	= (int)SoundFlags.SND_NODEFAULT;
+			const int flag_loop			= (int)SoundFlags.SND_LOOP;
+			const int flag_noStop		= (int)SoundFlags.SND_NOSTOP;
 
 		//	Prepare file path
 			string sSysDir;
