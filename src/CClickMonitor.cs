@@ -113,7 +113,7 @@ namespace AutoTest {
             for(int x = 0; x < MAX_SAMPLE; x++) {
               long lDiff = m_arrPositions[--p];
 
-              lDiff -= m_arrPositions[p - 1]; ;
+              lDiff -= m_arrPositions[p - 1];
               arrDiff[x] = lDiff;
             }
             long lMin = int.MaxValue;
